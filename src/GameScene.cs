@@ -1,5 +1,4 @@
 using UnityEngine;
-using dy.download;
 using System.Collections.Generic;
 using System;
 

@@ -109,7 +109,7 @@ public  static class SpongeUtils
 	/// group's unit, so 1234567890 becomes "12억 3,456만 7,890원". Negatives count as 0. Other
 	/// languages get plain thousands grouping.
 	/// </summary>
-	public static string numToHan(long db)
+	public static string numToHan(this long db)
 	{
 
 		if(GameManager.Instance.Launguage == SystemLanguage.Korean) {
@@ -236,7 +236,7 @@ public  static class SpongeUtils
 	/// In Korean the particle form follows eulrlega, Japanese uses a fixed particle, and other
 	/// languages get none.
 	/// </summary>
-	public static string getEulrl(string word)
+	public static string getEulrl(this string word)
 	{
 		
 		if(GameManager.Instance.Launguage == SystemLanguage.Korean) {

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using JsonFx.Json;
 using DG.Tweening;
-using AssetBundles;
 
 public class StrongPage : MonoBehaviour
 {
@@ -293,7 +292,7 @@ public class StrongPage : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
 
             string strUrl1 = "http://203.0.113.10/Character.php?Type=delete_ch_muti2&qID=" + gameScene.qID + "&qNum=" + getNums[i];
-            GameManager.Instance.WebConnect(strUrl1);
+            GameManager.Instance.WebConnect(strUrl1, null);
         }
         yield return new WaitForSeconds(0.5f);
         ani.gameObject.SetActive(true);

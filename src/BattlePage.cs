@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BattlePage : MonoBehaviour {
+
+	public GameScene gameScene;
+	public int temType;
+	public NewsPage newsPage;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BossPage : MonoBehaviour {
+
+	public GameScene gameScene;
+	public int bossType;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ShowPage : MonoBehaviour {
+
+	public GameScene gameScene;
+	public bool isFirst;
+}

@@ -1,0 +1,140 @@
+// Stand-in for Unity's assets and Resources.Load: files under Resources/ load for real (TextAsset);
+// a missing image or sound is a blank placeholder named after its path, a missing prefab a blank prefab.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public class Sprite : Object
+	{
+		internal Sprite(string name) { this.name = name; }
+		public Rect rect { get { return new Rect(0, 0, 2, 2); } }
+	}
+
+	public sealed class AudioClip : Object
+	{
+		internal AudioClip(string name) { this.name = name; }
+		public float length { get { return 0f; } }
+	}
+
+	public class TextAsset : Object
+	{
+		readonly string m_Text;
+		public TextAsset(string text) { m_Text = text; }
+		public string text { get { return m_Text; } }
+	}
+
+	public static class Resources
+	{
+		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+		static readonly string[] textExtensions = { ".xml", ".txt", ".json", ".bytes", ".csv" };
+
+		internal static void ClearCache() { cache.Clear(); }
+
+		static string FileFor(string path)
+		{
+			foreach (string root in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+				foreach (string ext in textExtensions)
+				{
+					string file = Path.Combine(root, "Resources", path + ext);
+					if (File.Exists(file)) return file;
+				}
+			return null;
+		}
+
+		public static Object Load(string path) { return Load(path, null); }
+
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			string key = path + "|" + systemTypeInstance;
+			if (cache.TryGetValue(key, out Object found)) return found;
+			string file = FileFor(path);
+			Object asset;
+			if (file != null && (systemTypeInstance == null || systemTypeInstance == typeof(TextAsset)))
+				asset = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+			else if (systemTypeInstance == typeof(TextAsset))
+				asset = null;
+			else if (systemTypeInstance == typeof(Sprite) || (systemTypeInstance == null && path.StartsWith("Image/")))
+				asset = new Sprite(path);
+			else if (systemTypeInstance == typeof(AudioClip) || (systemTypeInstance == null && path.StartsWith("Sounds/")))
+				asset = new AudioClip(path);
+			else
+				asset = new GameObject(Path.GetFileName(path), true, true);
+			cache[key] = asset;
+			return asset;
+		}
+	}
+
+	public sealed class AudioSource : Behaviour
+	{
+		double startedAt;
+		bool playing;
+
+		public AudioClip clip;
+		public bool mute;
+		public bool loop;
+		public float volume = 1f;
+
+		public bool isPlaying
+		{
+			get { return playing && clip != null && (loop || Time.unscaledTime < startedAt + clip.length); }
+		}
+
+		public void Play() { playing = true; startedAt = Time.unscaledTime; }
+		public void Pause() { playing = false; }
+		public void Stop() { playing = false; }
+	}
+
+	public sealed class Camera : Behaviour
+	{
+		public float orthographicSize = 1f;
+		public Rect rect = new Rect(0, 0, 1, 1);
+
+		public static Camera main
+		{
+			get
+			{
+				foreach (Camera c in (Camera[])Object.FindObjectsOfType(typeof(Camera)))
+					if (c.tag == "MainCamera") return c;
+				return null;
+			}
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			float pixelsPerUnit = Screen.height * rect.height / (2 * orthographicSize);
+			Vector3 d = p - transform.position;
+			return new Vector3(Screen.width * (rect.x + rect.width / 2) + d.x * pixelsPerUnit, Screen.height * (rect.y + rect.height / 2) + d.y * pixelsPerUnit, d.z);
+		}
+
+		public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, transform.position.z), Vector3.forward); }
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin, direction;
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+	}
+
+	public class Collider : Component { }
+
+	public class Collider2D : Behaviour { }
+
+	public class BoxCollider2D : Collider2D { }
+
+	public struct RaycastHit
+	{
+		public Collider collider { get { return null; } }
+	}
+
+	/// <summary>3D physics with no 3D colliders in the scene: a ray never hits.</summary>
+	public static class Physics
+	{
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit();
+			return false;
+		}
+	}
+}
