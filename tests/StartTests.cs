@@ -55,3 +55,15 @@ public class EncryptedPlayerPrefsTests : GameTest
 		return System.Convert.ToHexString(hash).ToLowerInvariant();
 	}
 }
+
+public class EnterGameTests : GameTest
+{
+	[Fact]
+	public void ReturningUserReachesMainScreen()
+	{
+		GameServer.User user = EnterGame();
+		Assert.Equal("별빛", user.Nick);
+		Assert.Equal("100만원", Label("Game/MoneyNum"));
+		Assert.Null(GameObject.Find("newsPage"));
+	}
+}

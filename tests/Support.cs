@@ -50,4 +50,37 @@ public abstract class GameTest : IDisposable
 		EngineHost.LoadSceneNow("Title");
 		Settle();
 	}
+
+	/// <summary>A first start through the title screen: the user id comes after 10 s, then team name, manager name and the welcome dialog's Yes; it ends in scene Game with the first-run news.</summary>
+	protected static void FirstStart(string team = "별빛", string me = "김대표")
+	{
+		LoadTitle();
+		EngineHost.Run(10);
+		Send("Title", "PlayClick");
+		At("Title/InputDialog/Child/input").GetComponent<UIInput>().value = team;
+		Send("Title", "teamMakeClick");
+		At("Title/InputDialog/Child/input").GetComponent<UIInput>().value = me;
+		Send("Title", "nameMakeClick");
+		Send("Main Camera/Dialog/yesButton", "OnClick");
+	}
+
+	/// <summary>The app started again: a fresh player on the same saved data and server.</summary>
+	protected static void Restart()
+	{
+		EngineHost.Reset();
+		Player.RegisterScenes();
+	}
+
+	/// <summary>A returning user's start: after a first start, the app again and Play (applogin); ends in scene Game.</summary>
+	protected GameServer.User EnterGame()
+	{
+		FirstStart();
+		Restart();
+		LoadTitle();
+		Send("Title", "PlayClick");
+		Assert.Equal("Game", EngineHost.ActiveScene);
+		lock (server.State) return server.State.Find(GameManager.Instance.UserID);
+	}
+
+	protected GameScene Scene { get { return At("Game").GetComponent<GameScene>(); } }
 }
