@@ -200,7 +200,8 @@ public class NGUIBtn : MonoBehaviour
 	}
 	public void OnPress(bool isPressed)
 	{
-		longPressTriggered = false;
+		if (isPressed)
+			longPressTriggered = false;
 		if (!Disabled)
 		{
 			if (isPressed)

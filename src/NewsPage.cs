@@ -241,9 +241,9 @@ public class NewsPage : MonoBehaviour {
 				.Replace("yeeg", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEga(GameManager.Instance.getString(ye[random2])))
 				.Replace("yeer", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEulrl(GameManager.Instance.getString(ye[random2])))
 				.Replace("yeen", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEunnn(GameManager.Instance.getString(ye[random2])))
-				.Replace("lceg", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEga(GameManager.Instance.getString(lc[random2])))
-				.Replace("lcer", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEulrl(GameManager.Instance.getString(lc[random2])))
-				.Replace("lcen", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEunnn(GameManager.Instance.getString(lc[random2])))
+				.Replace("lceg", "[b]" + GameManager.Instance.getString(lc[random2]) + "[/b]" + SpongeUtils.getEga(GameManager.Instance.getString(lc[random2])))
+				.Replace("lcer", "[b]" + GameManager.Instance.getString(lc[random2]) + "[/b]" + SpongeUtils.getEulrl(GameManager.Instance.getString(lc[random2])))
+				.Replace("lcen", "[b]" + GameManager.Instance.getString(lc[random2]) + "[/b]" + SpongeUtils.getEunnn(GameManager.Instance.getString(lc[random2])))
 				.Replace("daeg", "[b]" + GameManager.Instance.getString(da[random]) + "[/b]" + SpongeUtils.getEga(GameManager.Instance.getString(da[random])))
 				.Replace("daer", "[b]" + GameManager.Instance.getString(da[random]) + "[/b]" + SpongeUtils.getEulrl(GameManager.Instance.getString(da[random])))
 				.Replace("daen", "[b]" + GameManager.Instance.getString(da[random]) + "[/b]" + SpongeUtils.getEunnn(GameManager.Instance.getString(da[random])))
@@ -290,9 +290,9 @@ public class NewsPage : MonoBehaviour {
 				.Replace("yeeg", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEga(GameManager.Instance.getString(ye[random2])))
 				.Replace("yeer", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEulrl(GameManager.Instance.getString(ye[random2])))
 				.Replace("yeen", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEunnn(GameManager.Instance.getString(ye[random2])))
-				.Replace("lceg", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEga(GameManager.Instance.getString(lc[random2])))
-				.Replace("lcer", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEulrl(GameManager.Instance.getString(lc[random2])))
-				.Replace("lcen", "[b]" + GameManager.Instance.getString(ye[random2]) + "[/b]" + SpongeUtils.getEunnn(GameManager.Instance.getString(lc[random2])))
+				.Replace("lceg", "[b]" + GameManager.Instance.getString(lc[random2]) + "[/b]" + SpongeUtils.getEga(GameManager.Instance.getString(lc[random2])))
+				.Replace("lcer", "[b]" + GameManager.Instance.getString(lc[random2]) + "[/b]" + SpongeUtils.getEulrl(GameManager.Instance.getString(lc[random2])))
+				.Replace("lcen", "[b]" + GameManager.Instance.getString(lc[random2]) + "[/b]" + SpongeUtils.getEunnn(GameManager.Instance.getString(lc[random2])))
 				.Replace("daeg", "[b]" + GameManager.Instance.getString(da[random]) + "[/b]" + SpongeUtils.getEga(GameManager.Instance.getString(da[random])))
 				.Replace("daer", "[b]" + GameManager.Instance.getString(da[random]) + "[/b]" + SpongeUtils.getEulrl(GameManager.Instance.getString(da[random])))
 				.Replace("daen", "[b]" + GameManager.Instance.getString(da[random]) + "[/b]" + SpongeUtils.getEunnn(GameManager.Instance.getString(da[random])))
@@ -792,8 +792,8 @@ public class NewsPage : MonoBehaviour {
 					if(gameScene.exp >= gameScene.maxExp){
 						gameScene.exp = 0;
 						gameScene.level += 1;
-						levelView.text = "Lv. "+gameScene.level+" "+levelTitle;
 						levelTitle = PackagePage.setTeamTitle(gameScene.level);
+						levelView.text = "Lv. "+gameScene.level+" "+levelTitle;
 						gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 					}
 
@@ -821,8 +821,8 @@ public class NewsPage : MonoBehaviour {
 					if(gameScene.exp >= gameScene.maxExp){
 						gameScene.exp = 0;
 						gameScene.level += 1;
-						levelView.text = "Lv. "+gameScene.level+" "+levelTitle;
 						levelTitle = PackagePage.setTeamTitle(gameScene.level);
+						levelView.text = "Lv. "+gameScene.level+" "+levelTitle;
 						gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 					}
 
@@ -835,8 +835,8 @@ public class NewsPage : MonoBehaviour {
 					if(gameScene.exp >= (gameScene.maxExp)){
 						gameScene.exp = 0;
 						gameScene.level += 1;
-						levelView.text = "Lv. "+gameScene.level+" "+levelTitle;
 						levelTitle = PackagePage.setTeamTitle(gameScene.level);
+						levelView.text = "Lv. "+gameScene.level+" "+levelTitle;
 					}
 
 					progressBar.value = (float)gameScene.exp / (float)gameScene.maxExp;

@@ -431,7 +431,7 @@ public class PackagePage : MonoBehaviour {
 		case 0: ruby_value = "ruby_1100"; break;
 		case 1: ruby_value = "ruby_1100"; break;
 		case 2: ruby_value = "ruby_1100"; break;
-		case 3: ruby_value = "ruby_27"; break;
+		case 3: ruby_value = "ruby_50"; break;
 		case 4: ruby_value = "ruby_90"; break;
 		case 5: ruby_value = "ruby_520"; break;
 		case 6: ruby_value = "ruby_1100"; break;

@@ -57,7 +57,7 @@ public class RubyPage : MonoBehaviour {
 			if (result.Contains ("ok")) {
 				string[] data = result.Split ('◀');
 				RubyNum.SetNum (int.Parse (data [2]));
-				SpongeUtils.BroadcastAll ("SetRubyNum", int.Parse (data [2]));
+				SpongeUtils.BroadcastAll ("SetRubyNum", long.Parse (data [2]));
 				starView.SetNum (int.Parse (data [3]));
 			}
 		});

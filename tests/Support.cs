@@ -45,6 +45,12 @@ public abstract class GameTest : IDisposable
 
 	protected static bool Logged(string text) { return EngineHost.Log.Any(l => l.Contains(text)); }
 
+	/// <summary>Texts of the toasts shown so far, in order (a toast is gone again once the frames have settled).</summary>
+	protected static string[] Toasts()
+	{
+		return EngineHost.ChangedLabels.OfType<UILabel>().Where(l => l.transform.parent?.parent?.gameObject.name == "toast").Select(l => l.text).ToArray();
+	}
+
 	protected static void LoadTitle()
 	{
 		EngineHost.LoadSceneNow("Title");

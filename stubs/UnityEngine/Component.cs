@@ -16,7 +16,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_GameObject.transform; } }
 
-		public override string name { get { return m_GameObject != null ? m_GameObject.name : base.name; } set { m_GameObject.name = value; } }
+		public override string name { get { return !ReferenceEquals(m_GameObject, null) ? m_GameObject.name : base.name; } set { m_GameObject.name = value; } }
 
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 

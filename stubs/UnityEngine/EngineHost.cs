@@ -60,9 +60,12 @@ namespace UnityEngine
 			return path;
 		}
 
-		/// <summary>The object at a path that starts with a root's name, as Transform.Find walks it (placeholders make what is missing).</summary>
+		/// <summary>The object at a path that starts with a root's name: an active one at that path first (a closed popup
+		/// of the same name may linger inactive), else as Transform.Find walks it (placeholders make what is missing).</summary>
 		public static GameObject FindPath(string path)
 		{
+			GameObject active = path.Contains("/") ? GameObject.Find(path) : null;
+			if (active != null) return active;
 			foreach (GameObject root in Roots())
 			{
 				if (path == root.name) return root;
@@ -104,9 +107,18 @@ namespace UnityEngine
 			c.Attach(go);
 			go.components.Add(c);
 			if (c is MonoBehaviour) scripts.Add(c);
+			EmptyStrings(c);
 			if (go.placeholder) FillPlaceholderFields(c);
 			if (lifecycle) ActivateCheck(c);
 			return c;
+		}
+
+		// Unity's serializer never leaves a serialized string null: a new component's are empty.
+		static void EmptyStrings(Component c)
+		{
+			for (Type t = c.GetType(); t != null && t.Namespace != "UnityEngine"; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(Members))
+					if (f.FieldType == typeof(string) && IsSerialized(f) && f.GetValue(c) == null) f.SetValue(c, string.Empty);
 		}
 
 		static bool IsScreenScript(Type t) { return t.Name.EndsWith("Page") || t.Name.EndsWith("Scene"); }
@@ -126,7 +138,8 @@ namespace UnityEngine
 		}
 
 		// A component added to a placeholder gets a placeholder child for each still-null public field
-		// of a GameObject, Transform or component type, and 8 elements for arrays of those or of Sprite.
+		// of a GameObject, Transform or component type, and 8 elements for arrays of those or of Sprite,
+		// numbered from 1 as the prefabs name them (TabBtn[0] is "TabBtn1").
 		static void FillPlaceholderFields(Component c)
 		{
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -138,7 +151,7 @@ namespace UnityEngine
 				else if (t.IsArray && (IsFillable(t.GetElementType()) || t.GetElementType() == typeof(Sprite)))
 				{
 					Array a = Array.CreateInstance(t.GetElementType(), 8);
-					for (int i = 0; i < a.Length; i++) a.SetValue(MakeFor(t.GetElementType(), f.Name + i, c.gameObject), i);
+					for (int i = 0; i < a.Length; i++) a.SetValue(MakeFor(t.GetElementType(), f.Name + (i + 1), c.gameObject), i);
 					f.SetValue(c, a);
 				}
 			}
