@@ -497,7 +497,7 @@ public class DetailidolPage : MonoBehaviour {
 				return;
 			}
 			diceDialog.SetActive(false);
-			int nameShuffler = UnityEngine.Random.Range(0, gameScene.name.Length);
+			int nameShuffler = UnityEngine.Random.Range(0, gameScene.names.Length);
 			changeName(GameManager.Instance.getString(gameScene.names[nameShuffler]));
 			break;
 		case "item2":

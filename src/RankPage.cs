@@ -244,35 +244,35 @@ public class RankPage : MonoBehaviour {
 		{
 			deltaCash = 12; deltaStar = 12;
 		}
-		else if (myRank > 2 && myRank <= 10)
+		else if (myRank > 2 && myRank < 10)
 		{
 			deltaCash = 10; deltaStar = 10;
 		}
-		else if (myRank > 10 && myRank <= 50)
+		else if (myRank >= 10 && myRank < 50)
 		{
 			deltaCash = 9; deltaStar = 8;
 		}
-		else if (myRank > 50 && myRank <= 100)
+		else if (myRank >= 50 && myRank < 100)
 		{
 			deltaCash = 8; deltaStar = 6;
 		}
-		else if (myRank > 100 && myRank <= 200)
+		else if (myRank >= 100 && myRank < 200)
 		{
 			deltaCash = 7; deltaStar = 5;
 		}
-		else if (myRank > 200 && myRank <= 500)
+		else if (myRank >= 200 && myRank < 500)
 		{
 			deltaCash = 6; deltaStar = 4;
 		}
-		else if (myRank > 500 && myRank <= 1000)
+		else if (myRank >= 500 && myRank < 1000)
 		{
 			deltaCash = 4; deltaStar = 3;
 		}
-		else if (myRank > 1000 && myRank <= 2000)
+		else if (myRank >= 1000 && myRank < 2000)
 		{
 			deltaCash = 3; deltaStar = 2;
 		}
-		else if (myRank > 2000 && myRank <= 5000)
+		else if (myRank >= 2000 && myRank < 5000)
 		{
 			deltaCash = 2; deltaStar = 1;
 		}

@@ -272,7 +272,7 @@ public class TalkPage : MonoBehaviour
                         string[] resultSplit = result.Split('◀');
 						gameScene.starpoint = int.Parse(resultSplit[1]);
 						starView.SetInitNum(gameScene.starpoint);
-						if(gameScene.starpoint < 20){
+						if(gameScene.starpoint < 10){
 							GameManager.Instance.Toast(GameManager.Instance.getString("별 포인트가 부족합니다!"));
 						}else{
 							strUrl = "http://203.0.113.10/Character.php?Type=update_ch_love&qID="+gameScene.qID+"&qNum="+gameScene.getChNum+"&qMinor=2";

@@ -60,20 +60,23 @@ namespace UnityEngine
 			return path;
 		}
 
-		/// <summary>The object at a path that starts with a root's name: an active one at that path first (a closed popup
-		/// of the same name may linger inactive), else as Transform.Find walks it (placeholders make what is missing).</summary>
+		/// <summary>The object at a path that starts with a root's name, as Transform.Find walks it (placeholders make what is
+		/// missing), except that where siblings share a name an active one is taken first (a closed popup may linger inactive).</summary>
 		public static GameObject FindPath(string path)
 		{
-			GameObject active = path.Contains("/") ? GameObject.Find(path) : null;
-			if (active != null) return active;
-			foreach (GameObject root in Roots())
+			foreach (GameObject root in Roots().OrderBy(r => r.activeSelf ? 0 : 1))
 			{
 				if (path == root.name) return root;
-				if (path.StartsWith(root.name + "/"))
+				if (!path.StartsWith(root.name + "/")) continue;
+				Transform t = root.transform;
+				foreach (string part in path.Substring(root.name.Length + 1).Split('/'))
 				{
-					Transform t = root.transform.Find(path.Substring(root.name.Length + 1));
-					if (t != null) return t.gameObject;
+					if (part.Length == 0 || t == null) continue;
+					Transform next = t.children.Where(c => c.gameObject.name == part && !c.gameObject.destroyed)
+						.OrderBy(c => c.gameObject.activeSelf ? 0 : 1).FirstOrDefault();
+					t = next ?? t.Find(part);
 				}
+				if (t != null) return t.gameObject;
 			}
 			return null;
 		}
