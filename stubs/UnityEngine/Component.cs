@@ -69,18 +69,10 @@ namespace UnityEngine
 			return routine == null ? null : EngineHost.StartCoroutine(this, routine, methodName);
 		}
 
-		public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, methodName, null); }
-
-		public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, null, routine); }
-
-		public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null, null); }
+		public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, methodName); }
 
 		public void Invoke(string methodName, float time) { EngineHost.Invoke(this, methodName, time); }
 
 		public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
-
-		public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
-
-		public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
 	}
 }

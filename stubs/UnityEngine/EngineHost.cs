@@ -441,9 +441,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string method, Coroutine handle)
+		internal static void StopCoroutines(MonoBehaviour owner, string method)
 		{
-			foreach (Routine r in routines.Where(r => r.owner == owner && (method == null || r.method == method) && (handle == null || r.handle == handle)).ToArray())
+			foreach (Routine r in routines.Where(r => r.owner == owner && r.method == method).ToArray())
 			{
 				r.handle.done = true;
 				routines.Remove(r);
@@ -457,12 +457,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
-			invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invocations.Any(i => i.owner == owner && i.method == method);
+			invocations.RemoveAll(i => i.owner == owner && i.method == method);
 		}
 
 		// ---- scenes ----

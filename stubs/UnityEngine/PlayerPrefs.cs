@@ -1,4 +1,4 @@
-// Stand-in for Unity's PlayerPrefs: string and int values kept in one file in the UNITY_DATA folder
+// Stand-in for Unity's PlayerPrefs: string values kept in one file in the UNITY_DATA folder
 // (default ~/.unity-player-data), written on every change.
 using System;
 using System.Collections.Generic;
@@ -33,7 +33,7 @@ namespace UnityEngine
 
 		internal static void Reload() { values = null; }
 
-		static void Set(string key, string value)
+		public static void SetString(string key, string value)
 		{
 			Values[key] = value;
 			Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
@@ -44,20 +44,7 @@ namespace UnityEngine
 
 		public static string GetString(string key, string defaultValue)
 		{
-			return Values.TryGetValue(key, out string v) && v.StartsWith("s:") ? v.Substring(2) : defaultValue;
+			return Values.TryGetValue(key, out string v) ? v : defaultValue;
 		}
-
-		public static void SetString(string key, string value) { Set(key, "s:" + value); }
-
-		public static int GetInt(string key) { return GetInt(key, 0); }
-
-		public static int GetInt(string key, int defaultValue)
-		{
-			return Values.TryGetValue(key, out string v) && v.StartsWith("i:") ? int.Parse(v.Substring(2)) : defaultValue;
-		}
-
-		public static void SetInt(string key, int value) { Set(key, "i:" + value); }
-
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 	}
 }
