@@ -3,6 +3,7 @@
 // New text on the label (or ResetToBeginning) restarts the reveal; Finish shows it all at once.
 using UnityEngine;
 
+[RequireComponent(typeof(UILabel))]
 public class TypewriterEffect : MonoBehaviour
 {
 	public int charsPerSecond = 20;
@@ -18,7 +19,6 @@ public class TypewriterEffect : MonoBehaviour
 		get
 		{
 			if (mLabel == null) mLabel = GetComponent<UILabel>();
-			if (mLabel == null) mLabel = gameObject.AddComponent<UILabel>();
 			return mLabel;
 		}
 	}
