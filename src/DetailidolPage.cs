@@ -874,6 +874,8 @@ public class DetailidolPage : MonoBehaviour {
 				isChanged = true;
 				if (memberPage != null) {
 					memberPage.DownloadTask(url);
+				} else {
+					GameManager.Instance.WebConnect(url, delegate(string sent) { gameScene.setResult(7); }, null);
 				}
 			});
 		});
@@ -925,6 +927,8 @@ public class DetailidolPage : MonoBehaviour {
 				isChanged = true;
 				if (memberPage != null) {
 					memberPage.DownloadTask(url);
+				} else {
+					GameManager.Instance.WebConnect(url, delegate(string sent) { gameScene.setResult(7); }, null);
 				}
 			});
 		});
@@ -975,6 +979,8 @@ public class DetailidolPage : MonoBehaviour {
 				isChanged = true;
 				if (memberPage != null) {
 					memberPage.DownloadTask(url);
+				} else {
+					GameManager.Instance.WebConnect(url, delegate(string sent) { gameScene.setResult(7); }, null);
 				}
 			});
 		});
@@ -1018,6 +1024,8 @@ public class DetailidolPage : MonoBehaviour {
 				isChanged = true;
 				if (memberPage != null) {
 					memberPage.DownloadTask(url);
+				} else {
+					GameManager.Instance.WebConnect(url, delegate(string sent) { gameScene.setResult(7); }, null);
 				}
 			});
 		});

@@ -373,6 +373,9 @@ public class IntroScene : MonoBehaviour {
     }
 
     private void launguageSelect(GameObject obj) {
+        for (int i = 0; i < 42; i++)
+            if (((SystemLanguage)i + "").Equals(obj.name))
+                GameManager.Instance.Launguage = (SystemLanguage)i;
         EncryptedPlayerPrefs.SetInt("Launguage", (int)GameManager.Instance.Launguage);
         GameManager.Instance.lanuageInit();
         SceneManager.LoadScene("Title");

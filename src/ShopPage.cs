@@ -948,7 +948,7 @@ public class ShopPage : MonoBehaviour {
 				}
 				break;
 			case 2:
-				if (gameScene.cash < getItemPrice (long.Parse (keep ["shop_price"]), long.Parse (keep ["shop_level"]))) {
+				if (gameScene.cash < long.Parse (keep ["shop_price"])) {
 					GameManager.Instance.noRuby (gameScene);
 					GameManager.Instance.Effect_sound (Resources.Load ("Sounds/"+SpongeUtils.getContryPath()+"sp_noruby", typeof(AudioClip)) as AudioClip);
 					return;

@@ -193,6 +193,18 @@ public class IdolTests : GameTest
 	}
 
 	[Fact]
+	public void DiceFromTheMainScreenAreSavedAndCharged()
+	{
+		Play(() => { Idol("하나", 2); me.Money = 150000000; });
+		FromMain(1);
+		Press(Detail, "diceClick", "dice");
+		Dice(3);
+		Assert.Equal(50000000, me.Money);
+		Assert.Equal(Page<DetailidolPage>(Detail).text2s[4].text, Srv(1).Stats.Sum().ToString());
+		Assert.Equal("5,000만원", Label("Game/MoneyNum"));
+	}
+
+	[Fact]
 	public void DiceChecksMoneyAndRubiesAndTheTypedName()
 	{
 		OpenDice(4, 90000000, 9);

@@ -183,6 +183,17 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void RubyItemAtHigherLevelIsCheckedAgainstThePriceItCharges()
+	{
+		Enter(cash: 130, items: Owned("fev", 2, 2));
+		OpenShop();
+		Send(Shop, "TabBtnClick", Shop + "/TabBtn3");
+		Buy(3, 1);
+		Assert.Equal(3, LevelOf("fev"));
+		lock (server.State) Assert.Equal(30, me.Cash);
+	}
+
+	[Fact]
 	public void ItemDetailsShowLevelCostAndEffect()
 	{
 		Enter(items: Owned("alb", 2, 0));

@@ -210,6 +210,17 @@ public class TitleTests : GameTest
 		Assert.Equal("Game", EngineHost.ActiveScene);
 		Assert.Equal("별빛", EncryptedPlayerPrefs.GetString("Nick"));
 	}
+
+	[Fact]
+	public void LanguageButtonSwitchesTheTitleAndIsKept()
+	{
+		LoadTitle();
+		Send("Title", "launguageSelect", "Title/English");
+		Assert.Equal("[FF5072]Idol\n   [-]Raising", Label("Title/title"));
+		Restart();
+		LoadTitle();
+		Assert.Equal(SystemLanguage.English, GameManager.Instance.Launguage);
+	}
 }
 
 public class TitleMaintenanceTests : GameTest
