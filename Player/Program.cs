@@ -1,9 +1,11 @@
 // The start: does the Unity player's part for this game, no more. It registers the scenes (Title with
 // IntroScene, Game with GameScene, each with a Main Camera), loads Title, runs frames and takes typed
-// commands on standard input: send, type, key, wait, show, quit (see README).
+// commands on standard input: send, type, key, wait, show, quit (see README). send does only what a button
+// does: OnClick to the object itself, or the sender to a handler that takes a GameObject.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -48,7 +50,7 @@ static class Player
 		EngineHost.NewPlaceholder(name, null).AddComponent(script);
 	}
 
-	static void Run(string line)
+	internal static void Run(string line)
 	{
 		string command = line.Split(' ')[0];
 		string rest = line.Substring(command.Length).Trim();
@@ -57,8 +59,13 @@ static class Player
 		case "send":
 			GameObject target = Object(ref rest, true);
 			string message = Word(ref rest);
-			GameObject sender = rest.Length > 0 ? Object(ref rest, true) : null;
-			target.SendMessage(message, sender, SendMessageOptions.RequireReceiver);
+			GameObject sender = rest.Length > 0 ? Object(ref rest, true) : target;
+			if (message == "OnClick")
+				target.SendMessage(message, SendMessageOptions.RequireReceiver);
+			else if (TakesObject(target, message))
+				target.SendMessage(message, sender, SendMessageOptions.RequireReceiver);
+			else
+				throw new ArgumentException("a button sends OnClick, or its object to a handler that takes a GameObject; " + message + " is neither");
 			break;
 		case "type":
 			Object(ref rest, true).GetComponent<UIInput>().value = rest;
@@ -78,6 +85,16 @@ static class Player
 			Console.WriteLine("! unknown command: " + command);
 			break;
 		}
+	}
+
+	static bool TakesObject(GameObject target, string message)
+	{
+		foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
+			for (Type t = script.GetType(); t != null; t = t.BaseType)
+				if (t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.Any(m => m.Name == message && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(GameObject) })))
+					return true;
+		return false;
 	}
 
 	static string Word(ref string rest)

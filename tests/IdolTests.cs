@@ -346,6 +346,8 @@ public class IdolTests : GameTest
 		Assert.Equal(1, me.LoveCount);
 		for (int i = 0; i < 3; i++) Press(Talk, "narationclick", "talkView");
 		Assert.Equal("호감도가 1 증가하였습니다", Label(Talk + "/talkView"));
+		Assert.True(At(Talk + "/talkView").activeInHierarchy);
+		Assert.False(At(Talk + "/talkNameView").activeInHierarchy);
 		Assert.Equal("호감도 1 (무감정)", Label(Talk + "/loveView"));
 	}
 
@@ -752,6 +754,10 @@ public class IdolTests : GameTest
 		Assert.Equal("수령 완료", Label(Rank + "/bottom/reward/text"));
 		Assert.True(At(Rank + "/bottom/reward").GetComponent<SpongeBtn>().Disabled);
 		Assert.Equal("45", Label(Rank + "/RubyNum"));
+		EngineHost.PressKey(KeyCode.Escape);
+		Settle();
+		Assert.False(At(Rank).activeSelf);
+		Assert.Equal("45", Label("Game/RubyNum"));
 	}
 
 	[Fact]

@@ -333,7 +333,12 @@ public class ShopTests : GameTest
 		Assert.Equal(new[] { "ruby_1100", "ruby_1100", "ruby_1100", "ruby_50", "ruby_90", "ruby_520", "ruby_1100" }.Select(p => "[device] ToNative BILLING " + p), products);
 		Assert.Equal(7, EngineHost.Log.Count(l => l.Contains("BILLING error")));
 		Assert.False(At(Pack + "/Waiting").activeSelf);
+		// The Player's send does only what a button does: no handler a button never reaches.
+		Assert.Throws<ArgumentException>(() => Player.Run("send " + Pack + " rubyPurchased"));
+		Assert.Throws<ArgumentException>(() => Player.Run("send " + Pack + " getChance1100"));
+		Settle();
 		Assert.Equal(0, Requests("get_ch"));
+		lock (server.State) Assert.Equal(30, me.Cash);
 		lock (server.State) Assert.Empty(me.Idols);
 	}
 

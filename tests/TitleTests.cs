@@ -120,7 +120,7 @@ public class TitleTests : GameTest
 		EngineHost.Run(10);
 		lock (server.State) server.State.AddUser("other", "별빛", "0");
 
-		// The newest alert's text (an alert without a Yes callback has no UIPopup on the blank prefab, so it stays).
+		// The alert's text; then the alert (a popup, with no Yes callback) is closed by the back key or by OK.
 		string Join(string team, Action beforeJoin = null)
 		{
 			Send("Title", "PlayClick");
@@ -128,9 +128,12 @@ public class TitleTests : GameTest
 			beforeJoin?.Invoke();
 			Send("Title", "teamMakeClick");
 			Assert.False(At("Title/InputDialog").activeSelf);
-			Transform[] alerts = Enumerable.Range(0, Camera.main.transform.childCount).Select(i => Camera.main.transform.GetChild(i))
-				.Where(t => t.gameObject.name == "AlertDialog").ToArray();
-			return alerts.Last().Find("Child/text").GetComponent<UILabel>().text;
+			string text = Label("Main Camera/AlertDialog/Child/text");
+			if (beforeJoin == null) { EngineHost.PressKey(KeyCode.Escape); Settle(); }
+			else Send("Main Camera/AlertDialog/yesButton", "OnClick");
+			Assert.False(At("Main Camera/AlertDialog").activeSelf);
+			Assert.False(EngineHost.QuitRequested);
+			return text;
 		}
 
 		Assert.Equal("이미 존재하는 팀명입니다. 다른 팀명으로 설정해주세요.", Join("별빛"));           // 222

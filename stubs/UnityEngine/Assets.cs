@@ -45,6 +45,17 @@ namespace UnityEngine
 
 		public static Object Load(string path) { return Load(path, null); }
 
+		// The dialog and page prefabs are popups, as the real ones are: a UIPanel (its depth given as a clone comes
+		// to life) and a UIPopup. The toast and chat bubble fade and destroy themselves and have neither.
+		static GameObject BlankPrefab(string path)
+		{
+			GameObject prefab = new GameObject(Path.GetFileName(path), true, true);
+			if (!path.StartsWith("Prefabs/") || prefab.name == "toast" || prefab.name == "chat") return prefab;
+			prefab.AddComponent<UIPanel>().depth = 0;
+			prefab.AddComponent<UIPopup>();
+			return prefab;
+		}
+
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			string key = path + "|" + systemTypeInstance;
@@ -60,7 +71,7 @@ namespace UnityEngine
 			else if (systemTypeInstance == typeof(AudioClip) || (systemTypeInstance == null && path.StartsWith("Sounds/")))
 				asset = new AudioClip(path);
 			else
-				asset = new GameObject(Path.GetFileName(path), true, true);
+				asset = BlankPrefab(path);
 			cache[key] = asset;
 			return asset;
 		}

@@ -56,7 +56,8 @@ namespace UnityEngine
 		public static string PathOf(GameObject go)
 		{
 			string path = go.name;
-			for (Transform p = go.transform.parent; p != null; p = p.parent) path = p.gameObject.name + "/" + path;
+			for (Transform p = go.transform.parent; p != null; p = p.parent)
+				if (!p.gameObject.holder) path = p.gameObject.name + "/" + path;
 			return path;
 		}
 
@@ -72,7 +73,7 @@ namespace UnityEngine
 				foreach (string part in path.Substring(root.name.Length + 1).Split('/'))
 				{
 					if (part.Length == 0 || t == null) continue;
-					Transform next = t.children.Where(c => c.gameObject.name == part && !c.gameObject.destroyed)
+					Transform next = t.Visible().Where(c => c.gameObject.name == part && !c.gameObject.destroyed)
 						.OrderBy(c => c.gameObject.activeSelf ? 0 : 1).FirstOrDefault();
 					t = next ?? t.Find(part);
 				}
@@ -134,7 +135,9 @@ namespace UnityEngine
 		static Object MakeFor(Type t, string name, GameObject owner)
 		{
 			if (t == typeof(Sprite)) return new Sprite(name);
-			GameObject child = NewPlaceholder(name, owner.transform);
+			GameObject holder = NewPlaceholder(name, owner.transform);
+			holder.holder = true;
+			GameObject child = NewPlaceholder(name, holder.transform);
 			if (t == typeof(GameObject)) return child;
 			if (t == typeof(Transform)) return child.transform;
 			return child.GetComponent(t);
@@ -142,7 +145,8 @@ namespace UnityEngine
 
 		// A component added to a placeholder gets a placeholder child for each still-null public field
 		// of a GameObject, Transform or component type, and 8 elements for arrays of those or of Sprite,
-		// numbered from 1 as the prefabs name them (TabBtn[0] is "TabBtn1").
+		// numbered from 1 as the prefabs name them (TabBtn[0] is "TabBtn1"). Each sits in a holder of its
+		// own, so hiding a field's parent hides only that part; paths and Find look through holders.
 		static void FillPlaceholderFields(Component c)
 		{
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -311,6 +315,7 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(src.name, src.placeholder, false);
 			go.m_Active = src.m_Active;
+			go.holder = src.holder;
 			go.tag = src.tag;
 			if (parent != null) go.transform.SetParent(parent, false);
 			go.transform.localPosition = src.transform.localPosition;

@@ -10,6 +10,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool m_Active = true;
 		internal bool placeholder;
+		internal bool holder;
 		internal bool isAsset;
 		internal bool dontDestroyOnLoad;
 		readonly Transform m_Transform;
@@ -130,7 +131,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in EngineHost.LiveObjects())
 			{
-				if (!go.activeInHierarchy) continue;
+				if (!go.activeInHierarchy || go.holder) continue;
 				if (name.Contains("/") ? EngineHost.PathOf(go) == name.TrimStart('/') : go.name == name) return go;
 			}
 			return null;

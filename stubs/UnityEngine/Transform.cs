@@ -1,6 +1,7 @@
 // Stand-in for Unity's Transform: local position, rotation and scale in a parent chain; Find on a
 // placeholder creates the missing objects of the path.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -73,15 +74,21 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
 
+		// Children as a path names them: a field placeholder's own parent (a holder) is looked through.
+		internal IEnumerable<Transform> Visible()
+		{
+			foreach (Transform c in children)
+				if (c.gameObject.holder) foreach (Transform d in c.Visible()) yield return d;
+				else yield return c;
+		}
+
 		public Transform Find(string path)
 		{
 			Transform t = this;
 			foreach (string part in path.Split('/'))
 			{
 				if (part.Length == 0) continue;
-				Transform next = null;
-				foreach (Transform c in t.children)
-					if (c.gameObject.name == part && !c.gameObject.destroyed) { next = c; break; }
+				Transform next = t.Visible().FirstOrDefault(c => c.gameObject.name == part && !c.gameObject.destroyed);
 				if (next == null)
 				{
 					if (!t.gameObject.placeholder || t.gameObject.destroyed) return null;
