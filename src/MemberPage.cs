@@ -1,24 +1,38 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using DG.Tweening;
 
 public class MemberPage : MonoBehaviour {
 
 	public GameScene gameScene;
 	public Transform Idols;
+	public Transform list;
+	public GameObject idol;
 	public List<Idols> lstIdol = new List<Idols>();
 	public int slaveLevel = 0;
 	public bool isChanged = false;
 	public bool isPlaceMode = false;
 
+	static readonly string[] rankColors = { "[9cbf2d]", "[3685fc]", "[fa8910]", "[e23132]", "[c649b9]" };
+
 	void Start() {
 		reload();
+		gameObject.GetComponent<UIPopup>().checkBeforeCloseCallback = onBackPressed;
+	}
+
+	private bool onBackPressed() {
+		if(isChanged) {
+			gameScene.setResult(7);
+		}
+		return false;
 	}
 
 	public void setResult(int resultCode) {
 		switch(resultCode) {
 		case 7:
 			reload();
+			gameScene.setResult(7);
 			break;
 		}
 	}
@@ -94,10 +108,46 @@ public class MemberPage : MonoBehaviour {
 			}
 			lstIdol.Add(temp);
 		}
+		drawList();
+	}
+
+	private void drawList() {
+		SpongeUtils.DestroyAllChild(list);
+		for(int i=0; i<lstIdol.Count; i++) {
+			GameObject card = Instantiate(idol) as GameObject;
+			card.SetActive(true);
+			card.name = "idol" + i;
+			card.transform.parent = list;
+			card.transform.localScale = Vector3.one;
+			card.transform.Find("name").GetComponent<UILabel>().text = rankColors[lstIdol[i].getRank() - 1] + lstIdol[i].getName();
+		}
+		list.GetComponent<UIGrid>().Reposition();
+	}
+
+	private void placeIdol(int place) {
+		string url = "http://203.0.113.10/Character.php?Type=update_place&qID=" + gameScene.qID + "&qPlace=" + place + "&qNum=" + gameScene.qNum;
+		GameManager.Instance.WebConnect(url, delegate(string result) {
+			if(result.Contains("ok")) {
+				isPlaceMode = false;
+				isChanged = true;
+				for(int i=0; i<5; i++) {
+					Idols.Find("idol" + (i+1) + "/finger").DOKill();
+					Idols.Find("idol" + (i+1) + "/guide").gameObject.SetActive(false);
+					Idols.Find("idol" + (i+1) + "/finger").gameObject.SetActive(false);
+				}
+				setResult(7);
+			} else {
+				GameManager.Instance.Toast(GameManager.Instance.getString("네트워크 상태를 확인해주세요"));
+			}
+		}, null);
 	}
 
 	void idolClick(GameObject g) {
 		int num = int.Parse(g.name.Replace("idol", string.Empty));
+		if(isPlaceMode && g.transform.parent == Idols) {
+			placeIdol(num);
+			return;
+		}
 		GameObject detail = (GameObject)Instantiate(Resources.Load("Prefabs/detailidolPage"));
 		detail.name = "detailidolPage";
 		detail.transform.parent = Camera.main.transform;

@@ -76,7 +76,7 @@ public class IdolTests : GameTest
 		OpenMembers();
 		Assert.Equal("하나", Label(Members + "/Idols/idol1/text"));
 		Assert.Equal("", Label(Members + "/Idols/idol2/text"));
-		Assert.Equal("두리", Page<MemberPage>(Members).lstIdol.Single().getName());
+		Assert.Equal("[e23132]두리", Label(Members + "/list/idol0/name"));
 
 		FromMembers("list/idol0");
 		Assert.Equal("+0  두리", Label(Detail + "/idolname"));
@@ -301,7 +301,7 @@ public class IdolTests : GameTest
 	}
 
 	[Fact]
-	public void PlaceInTeamStartsPlaceMode()
+	public void PlaceInTeamPutsTheIdolInTheTappedPlaceAndClosingTellsTheMainScreen()
 	{
 		Play(() => { Idol("하나", 1); Idol("두리", 2, place: 0); });
 		OpenMembers();
@@ -314,6 +314,20 @@ public class IdolTests : GameTest
 		Assert.Equal(new[] { "춤x2", "외모x2", "보컬x2", "외모x2", "춤x2" }, Enumerable.Range(1, 5).Select(i => Label(Members + "/Idols/idol" + i + "/text")));
 		Assert.True(At(Members + "/Idols/idol3/finger").activeSelf);
 		Assert.Null(GameObject.Find(Detail));
+
+		FromMembers("Idols/idol1");
+		Assert.Equal(new[] { 0, 1 }, new[] { Srv(1).Place, Srv(2).Place });
+		Assert.False(m.isPlaceMode);
+		Assert.False(At(Members + "/Idols/idol3/finger").activeSelf);
+		Assert.Equal("두리", Label(Members + "/Idols/idol1/text"));
+		Assert.Equal("[9cbf2d]하나", Label(Members + "/list/idol0/name"));
+
+		Clear();
+		EngineHost.PressKey(KeyCode.Escape);
+		Settle();
+		Assert.False(At(Members).activeSelf);
+		Assert.Equal(1, Sent("Member.php?Type=loaddon"));
+		Assert.Equal("두리", Label("Game/Idols/idol1/text"));
 	}
 
 	[Fact]
@@ -325,6 +339,7 @@ public class IdolTests : GameTest
 		Close(Detail);
 		Assert.Null(GameObject.Find(Detail));
 		Assert.Equal(1, Sent("Inven.php?Type=load_item"));
+		Assert.Equal(1, Sent("Member.php?Type=loaddon"));
 		Assert.Equal(Srv(2).Name, Page<MemberPage>(Members).lstIdol.Single().getName());
 	}
 

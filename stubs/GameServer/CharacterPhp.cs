@@ -147,6 +147,16 @@ static class CharacterPhp
 				if (idol == null) return "error";
 				idol.Place = 0;
 				return "ok";
+
+			case "update_place":
+			{
+				// The member list puts idol qNum in team place qPlace (1-5); the idol there goes back to the reserve.
+				int place = q.Int("qPlace");
+				if (idol == null || place < 1 || place > 5) return "error";
+				foreach (Idol there in me.Idols.Where(i => i.Place == place)) there.Place = 0;
+				idol.Place = place;
+				return "ok";
+			}
 		}
 		return "error";
 	}
