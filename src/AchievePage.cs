@@ -138,8 +138,12 @@ public class AchievePage : MonoBehaviour {
 				}
 
 			} else {
+				getRubyAni = 0;
 				GameManager.Instance.Toast (GameManager.Instance.getString("네트워크 상태를 확인해주세요"));
 			}
-		}, null);
+		}, delegate {
+			getRubyAni = 0;
+			GameManager.Instance.Toast (GameManager.Instance.getString("네트워크 상태를 확인해주세요"));
+		});
 	}
 }

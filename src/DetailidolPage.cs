@@ -492,7 +492,7 @@ public class DetailidolPage : MonoBehaviour {
 
 		switch(obj.transform.parent.name){
 		case "item1":
-			if (gameScene.money<100000000) { 
+			if (gameScene.money<10000000) { 
 				GameManager.Instance.Toast(GameManager.Instance.getString("돈이 부족합니다!")); 
 				return;
 			}
@@ -951,7 +951,7 @@ public class DetailidolPage : MonoBehaviour {
 				} else if(row.getRank()==3){
 					int randomStart1 = 1; int randomEnd1 = 11;
 					skillR = UnityEngine.Random.Range(randomStart1, randomEnd1+1);
-				} else if(row.getRank()==4){
+				} else if(row.getRank()>=4){
 					int rank4 = UnityEngine.Random.Range (0, 100);
 					if (rank4 < 80) {
 
@@ -963,7 +963,7 @@ public class DetailidolPage : MonoBehaviour {
 						int randomStart1 = 50; int randomEnd1 = 53;
 						skillR = UnityEngine.Random.Range(randomStart1, randomEnd1+1);
 
-					} else if (rank4 >= 98) {
+					} else if (rank4 >= 95) {
 
 						int randomStart1 = 17; int randomEnd1 = 21;
 						skillR = UnityEngine.Random.Range(randomStart1, randomEnd1+1);
@@ -1035,7 +1035,7 @@ public class DetailidolPage : MonoBehaviour {
 
 		if (row.getSound() == 1) {
 			GameManager.Instance.Dialog(GameManager.Instance.getString("잠금 해제"), GameManager.Instance.getString("º잠금 상태를 해제 하시겠습니까?\n잠금 상태를 해제하시면 강화 재료, 방출 재료로 쓰실 수 있습니다."), delegate() {
-				string Olt = "http://203.0.113.10/Character.php?Type=update_ch_lock&qID=" + gameScene.qID + "&qSound=0" + gameScene.qID
+				string Olt = "http://203.0.113.10/Character.php?Type=update_ch_lock&qID=" + gameScene.qID + "&qSound=0"
 					+ "&qNum=" + row.getNum();
 
 				GameManager.Instance.WebConnect(Olt, null, null);
@@ -1046,7 +1046,7 @@ public class DetailidolPage : MonoBehaviour {
 			});
 		} else {
 			GameManager.Instance.Dialog(GameManager.Instance.getString("캐릭터 잠금"), GameManager.Instance.getString("º멤버를 잠그시겠습니까?\n멤버를 잠그면 강화 재료, 방출 재료에서 선택되지 않습니다."), delegate() {
-				string Oll = "http://203.0.113.10/Character.php?Type=update_ch_lock&qID=" + gameScene.qID + "&qSound=1" + gameScene.qID
+				string Oll = "http://203.0.113.10/Character.php?Type=update_ch_lock&qID=" + gameScene.qID + "&qSound=1"
 					+ "&qNum=" + row.getNum();
 				
 				GameManager.Instance.WebConnect(Oll, null, null);
@@ -1126,6 +1126,7 @@ public class DetailidolPage : MonoBehaviour {
 					money = StrongPage.SELL_A_RANK + memberPage.slaveLevel*20000;
 					break;
 				case 4:
+				case 5:
 					money = StrongPage.SELL_S_RANK + memberPage.slaveLevel*20000;
 					break;
 				}

@@ -473,8 +473,12 @@ public class DogamPage : MonoBehaviour {
                         getDogamInfo();
                     }
 				} else {
+					getRubyAni = 0;
 					GameManager.Instance.Toast (GameManager.Instance.getString("네트워크 상태를 확인해주세요"));
 				}
+			}, ()=>{
+				getRubyAni = 0;
+				GameManager.Instance.Toast (GameManager.Instance.getString("네트워크 상태를 확인해주세요"));
 			});
 		} else {//정보를 누른 경우
 			detail.SetActive (true);

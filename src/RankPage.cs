@@ -46,10 +46,9 @@ public class RankPage : MonoBehaviour {
 	{
 		int tag = int.Parse(obj.name.Replace ("item", string.Empty));
 		ranker.SetActive(true);
-		Rank rank = getList[tag];
-		if (nowPage == 1) rank = getList2[tag];
+		Rank rank = nowPage == 1 ? getList2[tag] : getList[tag];
 		GameManager.Instance.Toast(GameManager.Instance.getString("AAA님의 아이돌입니다.").Replace ("AAA", rank.getName()));
-		string value = Uri.EscapeUriString(rank.getName());
+		string value = Uri.EscapeDataString(rank.getName());
 		ranker.transform.Find ("Child/ranker_name").GetComponent<UILabel>().text = rank.getName();
 		string url = "http://203.0.113.10/Character.php" + "?Type=load_ch_rank&qID="+gameScene.qID+"&qNick="+value;
 		GameManager.Instance.WebConnect(url, result => {

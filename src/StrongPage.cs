@@ -300,6 +300,11 @@ public class StrongPage : MonoBehaviour
 
         GameManager.Instance.WebConnect(strUrl, (result) =>
         {
+            if (!result.Contains("ok"))
+            {
+                GameManager.Instance.Toast(GameManager.Instance.getString("네트워크 상태를 확인해주세요"));
+                return;
+            }
             isChanged = true;
             gameScene.getChStep++;
 
@@ -366,6 +371,11 @@ public class StrongPage : MonoBehaviour
 
         GameManager.Instance.WebConnect(strUrl, (result) =>
         {
+            if (!result.Contains("ok"))
+            {
+                GameManager.Instance.Toast(GameManager.Instance.getString("네트워크 상태를 확인해주세요"));
+                return;
+            }
             GameManager.Instance.Effect_sound(Resources.Load("Sounds/" + SpongeUtils.getContryPath() + "sp_enhance_fail", typeof(AudioClip)) as AudioClip);
 
             GameManager.Instance.Toast(GameManager.Instance.getString("강화실패! 캐릭터의 강화수치가 5로 하락하였습니다!"));

@@ -22,6 +22,7 @@ public class TalkPage : MonoBehaviour
 	public SpriteAni ani;
 
 	private int tkCount;
+	private int startLove;
 	
 	private string loveStatus = string.Empty;
 
@@ -29,6 +30,7 @@ public class TalkPage : MonoBehaviour
 	{
 		ani.gameObject.SetActive(false);
 		starView.SetInitNum(gameScene.starpoint);
+		startLove = gameScene.getChLove;
 		if(gameScene.getChLove < -10){
 			randomAnswer = UnityEngine.Random.Range(0,yourAnswerAngry.Length-1);
 			ans1 = getTalkString(yourAnswerAngry[randomAnswer]).Split('@');
@@ -216,11 +218,11 @@ public class TalkPage : MonoBehaviour
 	void answerClick (GameObject g)
 	{
 		if (g.name == "answer1") {
-			if(gameScene.getChLove < -10){
+			if(startLove < -10){
 				ans_result = getTalkString(yourAnswerAngry[randomAnswer]).Split('@');
-			}else if(gameScene.getChLove < 80 && gameScene.getChLove >= -10){
+			}else if(startLove < 80 && startLove >= -10){
 				ans_result = getTalkString(yourAnswer[randomAnswer]).Split('@');
-			}else if(gameScene.getChLove >= 80){
+			}else if(startLove >= 80){
 				ans_result = getTalkString(yourAnswerLove[randomAnswer]).Split('@');
 			}
 			if (ans_result [0].Equals ("1")) {
@@ -237,11 +239,11 @@ public class TalkPage : MonoBehaviour
 				loveTask (strUrl);
 			}
 		} else if (g.name == "answer2") {
-			if(gameScene.getChLove < -10){
+			if(startLove < -10){
 				ans_result = getTalkString(yourAnswerAngry[randomAnswer+1]).Split('@');
-			}else if(gameScene.getChLove < 80 && gameScene.getChLove >= -10){
+			}else if(startLove < 80 && startLove >= -10){
 				ans_result = getTalkString(yourAnswer[randomAnswer+1]).Split('@');
-			}else if(gameScene.getChLove >= 80){
+			}else if(startLove >= 80){
 				ans_result = getTalkString(yourAnswerLove[randomAnswer+1]).Split('@');
 			}
 			if (ans_result [0].Equals ("1")) {

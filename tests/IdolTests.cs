@@ -193,6 +193,25 @@ public class IdolTests : GameTest
 	}
 
 	[Fact]
+	public void SkillRerollGivesRankFiveAndEveryRankFourRollASkill()
+	{
+		Play(() => { Idol("하나", 1); Idol("두리", 5, place: 0); Idol("세나", 4, place: 0); });
+		OpenMembers();
+		FromMembers("list/idol0");
+		Press(Detail, "diceClick", "dice");
+		Dice(4);
+		Assert.NotEqual(0, Srv(2).Skill);
+		Assert.Equal(PackagePage.getSkillText(Srv(2).Skill), Label(Detail + "/skill"));
+
+		Close(Detail);
+		FromMembers("list/idol1");
+		Press(Detail, "diceClick", "dice");
+		Seed(() => UnityEngine.Random.Range(0, 100) is >= 95 and < 98);
+		Dice(4);
+		Assert.InRange(Srv(3).Skill, 17, 21);
+	}
+
+	[Fact]
 	public void DiceFromTheMainScreenAreSavedAndCharged()
 	{
 		Play(() => { Idol("하나", 2); me.Money = 150000000; });
@@ -207,7 +226,7 @@ public class IdolTests : GameTest
 	[Fact]
 	public void DiceChecksMoneyAndRubiesAndTheTypedName()
 	{
-		OpenDice(4, 90000000, 9);
+		OpenDice(4, 9000000, 9);
 		Dice(1);
 		Assert.Equal(new[] { "돈이 부족합니다!" }, Toasts());
 		Dice(2);
@@ -238,6 +257,7 @@ public class IdolTests : GameTest
 		Assert.Equal("캐릭터 잠금", Label(Cam + "Dialog/Child/top_txt"));
 		Yes("Dialog");
 		Assert.Equal(1, Srv(2).Sound);
+		Assert.Equal(1, Sent("&qSound=1&qNum=2"));
 		Assert.True(At(Detail + "/lockBtn").GetComponent<CheckBox>().boxChecked);
 		Assert.Contains("멤버를 잠갔습니다.", Toasts());
 
@@ -245,6 +265,7 @@ public class IdolTests : GameTest
 		Assert.Equal("잠금 해제", Label(Cam + "Dialog/Child/top_txt"));
 		Yes("Dialog");
 		Assert.Equal(0, Srv(2).Sound);
+		Assert.Equal(1, Sent("&qSound=0&qNum=2"));
 		Assert.False(At(Detail + "/lockBtn").GetComponent<CheckBox>().boxChecked);
 	}
 
@@ -267,6 +288,19 @@ public class IdolTests : GameTest
 		Assert.Empty(Page<MemberPage>(Members).lstIdol);
 		Assert.Null(GameObject.Find(Detail));
 		Assert.Equal("154만원", Label("Game/MoneyNum"));
+	}
+
+	[Fact]
+	public void ReleaseOfAnSSIdolPaysTheSPrice()
+	{
+		Play(() => { Idol("하나", 1); Idol("두리", 5, place: 0); });
+		OpenMembers();
+		FromMembers("list/idol0");
+		Press(Detail, "BottomBtnClick", "cancel");
+		Assert.EndsWith("º 방출 수익 : 200만원", Label(Cam + "DialogExit/Child/text"));
+		Yes("DialogExit");
+		Assert.Null(Srv(2));
+		Assert.Equal(3000000, me.Money);
 	}
 
 	[Fact]
@@ -381,6 +415,23 @@ public class IdolTests : GameTest
 		Assert.Equal("0", Label(Talk + "/starView"));
 		Send(Talk, "talkBagClick", Talk + "/talkView");
 		Assert.Equal("호감도가 30 증가하였습니다", Label(Talk + "/talkView"));
+	}
+
+	[Fact]
+	public void AnswerAfterAGiftIsTheAnswerShown()
+	{
+		Play(() => { Idol("하나", 1, love: 60); me.Star = 10; });
+		FromMain(1);
+		Seed(() => UnityEngine.Random.Range(0, 27) == 20);
+		Press(Detail, "BottomBtnClick", "talk");
+		Press(Talk, "narationclick", "talkView");
+		Assert.Equal("나 어때?", Label(Talk + "/answer1"));
+		Press(Talk, "bagClick", "bag");
+		Yes("Dialog");
+		Assert.Equal(90, Srv(1).Love);
+		Press(Talk, "answerClick", "answer1");
+		Assert.Equal("나 어때?", Label(Talk + "/talkView"));
+		Assert.Equal(91, Srv(1).Love);
 	}
 
 	[Fact]
@@ -693,6 +744,19 @@ public class IdolTests : GameTest
 	}
 
 	[Fact]
+	public void CollectionRewardRefusedCanBeClaimedAgain()
+	{
+		OpenDogam();
+		lock (server.State) me.Dogams[30].Reward = 1;
+		Press(Dogam, "getClick", "gridT22/30");
+		Assert.Contains("네트워크 상태를 확인해주세요", Toasts());
+		lock (server.State) me.Dogams[30].Reward = 0;
+		Press(Dogam, "getClick", "gridT22/30");
+		Assert.Equal(2, Sent("update_dogam"));
+		Assert.Equal(35, me.Cash);
+	}
+
+	[Fact]
 	public void CollectionProfileHidesUnknownIdols()
 	{
 		OpenDogam();
@@ -834,5 +898,21 @@ public class IdolTests : GameTest
 		Assert.True(btn.GetComponent<SpongeBtn>().Disabled);
 		Close(Achieve);
 		Assert.Equal("40", Label("Game/RubyNum"));
+	}
+
+	[Fact]
+	public void AchievementRewardRefusedCanBeClaimedAgain()
+	{
+		Play(() => me.TrophyProgress[1] = 10);
+		Send("Game", "SideBtnClick", "Game/achieve");
+		GameObject btn = At(Achieve + "/gridT/trophy1/btn");
+		btn.transform.Find("ruby/num").GetComponent<UILabel>().text = "10";
+		lock (server.State) me.TrophyClaimed[1] = true;
+		Send(Achieve, "getClick", Achieve + "/gridT/trophy1/btn");
+		Assert.Contains("네트워크 상태를 확인해주세요", Toasts());
+		lock (server.State) me.TrophyClaimed[1] = false;
+		Send(Achieve, "getClick", Achieve + "/gridT/trophy1/btn");
+		Assert.Equal(2, Sent("update_trophy"));
+		Assert.Equal(40, me.Cash);
 	}
 }

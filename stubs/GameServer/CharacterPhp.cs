@@ -100,7 +100,7 @@ static class CharacterPhp
 				return "error";
 
 			case "update_ch_lock":
-				// The client sends qSound=0<qID> / 1<qID>: only the first character counts.
+				// The client sends qSound=0 (unlock) / 1 (lock).
 				if (idol == null) return "error";
 				idol.Sound = q["qSound"].StartsWith("1") ? 1 : 0;
 				return "ok";
