@@ -472,6 +472,7 @@ public class NewsPage : MonoBehaviour {
 		news.setRank (rank);
 		news.setStat (stat);
 		news.setVal (val);
+		news.setChnum (chnum);
 		news.setEtc (etc);
 		news.setEtc2 (etc2);
 
@@ -1805,7 +1806,7 @@ public class NewsPage : MonoBehaviour {
 	void sellCh(){
 		string getLink = "http://203.0.113.10/Character.php?Type=delete_ch&qID=" + gameScene.qID + "&qNum=" + sellChnum +
 			"&qPoint=" + sellAmount.ToString("#")
-				+"&qLevel="+gameScene.level+"&qExp="+gameScene.exp.ToString("#");
+				+"&qLevel="+gameScene.level+"&qExp="+gameScene.exp.ToString();
 		string strUrl2 = "http://203.0.113.10/News.php?Type=delete_news&qID=" + gameScene.qID + "&qNum=" + sellNewsId;
 
 		GameManager.Instance.WebConnect(getLink, delegate(string result) {
@@ -1852,6 +1853,9 @@ public class NewsPage : MonoBehaviour {
 					isChanged = true;
 					GameManager.Instance.Toast(GameManager.Instance.getString("네트워크 상태를 확인해주세요"));
 				}
+			} else if(result.Contains("already")){
+				GameManager.Instance.Toast(GameManager.Instance.getString("이미 팔린 멤버입니다."));
+				return;
 			}
 
 			GameManager.Instance.WebConnect(strUrl2, null);

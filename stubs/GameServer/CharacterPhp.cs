@@ -32,7 +32,7 @@ static class CharacterPhp
 
 			case "delete_ch":
 				// Sale through a transfer-offer news: money += qPoint; qLevel/qExp are the client's values
-				// (qPoint/qExp are sent empty for 0).
+				// (qPoint is sent empty for 0).
 				if (idol == null) return "already";
 				me.Idols.Remove(idol);
 				me.Money += q.Long("qPoint");
