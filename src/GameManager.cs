@@ -509,7 +509,8 @@ public class GameManager : MonoBehaviour {
 		} else if (func != null) {
 			try {
 				func ();	
-			} catch (Exception) {
+			} catch (Exception e) {
+				Debug.LogException (e);
 			}
 		}else{
 			Toast (getString("네트워크 상태를 확인해주세요"));

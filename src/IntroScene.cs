@@ -180,6 +180,7 @@ public class IntroScene : MonoBehaviour {
         // hash bytes
         System.Security.Cryptography.MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
         byte[] hashBytes = md5.ComputeHash(bytes);
+        md5.Clear();
         // Convert the hashed bytes to a string (base 16)
         string hashString = "";
         for (int i = 0; i < hashBytes.Length; i++)
