@@ -1027,7 +1027,7 @@ public class PackagePage : MonoBehaviour {
 			name = "한류 스타";
 		} else if(level >= 700 && level < 900) {
 			name = "세계적 스타";
-		} else if(level >= 900 && level < 998) {
+		} else if(level >= 900 && level < 1000) {
 			name = "우주적 스타";
 		} else if(level > 999) {
 			name = "전설";

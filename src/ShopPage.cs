@@ -599,7 +599,7 @@ public class ShopPage : MonoBehaviour {
 						return;
 					}
 				} else {
-					if (gameScene.money < (long.Parse (keep ["shop_price"]) * int.Parse (keep ["shop_level"]))) {
+					if (gameScene.money < ((keep ["shop_tag"].Equals ("con") || keep ["shop_tag"].Equals ("alb")) ? getItemPrice (long.Parse (keep ["shop_price"]), long.Parse (keep ["shop_level"])) : long.Parse (keep ["shop_price"]) * int.Parse (keep ["shop_level"]))) {
 						GameManager.Instance.Toast (GameManager.Instance.getString ("돈이 부족합니다!")); 
 						GameManager.Instance.Effect_sound (Resources.Load ("Sounds/"+SpongeUtils.getContryPath()+"sp_nomoney", typeof(AudioClip)) as AudioClip);
 						return;
@@ -985,6 +985,7 @@ public class ShopPage : MonoBehaviour {
 									GameManager.Instance.Effect_sound (Resources.Load ("Sounds/"+SpongeUtils.getContryPath()+"sp_news", typeof(AudioClip)) as AudioClip);
 									isShopNews = true;
 									GameManager.Instance.Toast(GameManager.Instance.getString("누군가 사무실에 찾아왔습니다"));
+									clickDelay = false;
 								} else {
 									lstUlti.RemoveAt (int.Parse (keep ["news_position"]));
 									Shop t = new Shop ();
@@ -1125,7 +1126,7 @@ public class ShopPage : MonoBehaviour {
 				break;
 			}
 		}
-		long nextStandard = long.Parse (standard) * int.Parse (level);
+		long nextStandard = (long)(decimal.Parse (standard, System.Globalization.CultureInfo.InvariantCulture) * int.Parse (level));
 		if (tag.Equals ("con")) {	
 			if (int.Parse (level) == 0) {
 				d_shop_notice.transform.Find ("Child/text").GetComponent<UILabel> ().text = explain.Replace ("lv", "2").Replace ("mn", SpongeUtils.numToHan (nextStandard));

@@ -122,6 +122,20 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void ConcertHallAtLevel100IsCheckedAgainstThePriceItCharges()
+	{
+		Enter(money: 100000000, items: Owned("con", 100, 0));
+		lock (server.State) me.Level = 60;
+		OpenShop();
+		EngineHost.Log.Clear();
+		Buy(1, 0);
+		Assert.Equal("돈이 부족합니다!", Toasts().Last());
+		Assert.Equal(0, Requests("create_item") + Requests("update_money"));
+		Assert.Equal(100, LevelOf("con"));
+		Assert.NotNull(GameObject.Find("shopPage"));
+	}
+
+	[Fact]
 	public void ShopRefusesOverTheLevelCapOrWithoutMoneyAndClosesWhenTheServerRefuses()
 	{
 		Enter(money: 1500000, items: Owned("alb", 2, 0));
@@ -194,6 +208,18 @@ public class ShopTests : GameTest
 	}
 
 	[Fact]
+	public void ATransferOfferLeavesTheShopBuying()
+	{
+		Enter(cash: 139);
+		OpenShop();
+		Send(Shop, "TabBtnClick", Shop + "/TabBtn3");
+		Buy(3, 3);
+		Buy(3, 1);
+		Assert.Equal(1, LevelOf("fev"));
+		lock (server.State) Assert.Equal(0, me.Cash);
+	}
+
+	[Fact]
 	public void ItemDetailsShowLevelCostAndEffect()
 	{
 		Enter(items: Owned("alb", 2, 0));
@@ -210,6 +236,10 @@ public class ShopTests : GameTest
 		Send(Shop, "itemClick", ItemAt(3, 0) + "/ex");
 		Assert.Equal("미구매", Label(D + "/name"));
 		Assert.Equal("비용 500개", Label(D + "/explain"));
+
+		Send(Shop, "itemClick", ItemAt(3, 2) + "/ex");
+		Assert.Equal("강화 마스터리", Label(D + "/top_txt"));
+		Assert.Equal("재료 멤버 하나당 강화 확률이 0.5% 증가한다.", Label(D + "/text"));
 	}
 
 	[Fact]
