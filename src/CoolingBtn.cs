@@ -117,8 +117,8 @@ public class CoolingBtn : MonoBehaviour
 	public void	OnDrag( Vector2 delta )
 	{
 		Ray ray = UICamera.currentCamera.ScreenPointToRay( UICamera.currentTouch.pos );
-		RaycastHit hit;
-        if ((!Physics.Raycast(ray, out hit, 10)) || (!hit.collider.gameObject.Equals(this.gameObject)))
+		RaycastHit2D hit = Physics2D.GetRayIntersection(ray, 10);
+        if ((hit.collider == null) || (!hit.collider.gameObject.Equals(this.gameObject)))
         {
 			OnDragOut();
         }
@@ -169,7 +169,7 @@ public class CoolingBtn : MonoBehaviour
             // no cooldown starts.
             if (Time.timeScale > 0)
                 StartCoroutine(sendEvent(duration));
-            else
+            else if (target != null && message.Length > 0)
                 target.SendMessage(message, gameObject.transform.gameObject, SendMessageOptions.DontRequireReceiver);
             if (soundOn)
             {
@@ -185,15 +185,15 @@ public class CoolingBtn : MonoBehaviour
 
     /// <summary>
     /// Starts from a partial fill and shortens the tween to the remaining share. For example,
-    /// cooltime 10 and fillAmount 0.3 refill in 7 seconds. The "Cooldown" id lets clearCooldown
-    /// stop it.
+    /// cooltime 10 and fillAmount 0.3 refill in 7 seconds. The button itself is the id, so
+    /// clearCooldown stops it.
     /// </summary>
     public void coolDown(float fillAmount = 0)
     {
         if(cover !=null)
             cover.alpha = 0.5f;
         progress.fillAmount = fillAmount;
-        DOTween.To(() => progress.fillAmount, x => progress.fillAmount = x, 1, cooltime - cooltime * fillAmount).OnComplete(OnFinished).SetId("Cooldown");
+        DOTween.To(() => progress.fillAmount, x => progress.fillAmount = x, 1, cooltime - cooltime * fillAmount).OnComplete(OnFinished).SetId(this);
     }
 
     public void clearCooldown()
@@ -208,9 +208,8 @@ public class CoolingBtn : MonoBehaviour
 
         }
 
-        // Kills every tween with the id "Cooldown", including those started by other CoolingBtn
-        // instances.
-        DOTween.Kill("Cooldown");
+        // Kills only this button's refill; other CoolingBtn instances keep theirs.
+        DOTween.Kill(this);
     }
 
 
@@ -226,7 +225,7 @@ public class CoolingBtn : MonoBehaviour
             cover.alpha = 0.5f;
         progress.fillAmount = 0;
 
-        DOTween.To(() => progress.fillAmount, x => progress.fillAmount = x, 1, cooltime).OnComplete(OnFinished).SetId("Cooldown");
+        DOTween.To(() => progress.fillAmount, x => progress.fillAmount = x, 1, cooltime).OnComplete(OnFinished).SetId(this);
 
         if ((target != null && !Disabled&&message.Length>0))
         {

@@ -5,7 +5,7 @@ public class IncreasingNum : MonoBehaviour {
     UILabel label;
     long ToNum;
     long DisplayNum;
-    float CurrentNum;
+    double CurrentNum;
     float rate =0.02f;
     public bool comma = true;
 
@@ -26,12 +26,12 @@ public class IncreasingNum : MonoBehaviour {
             rate +=0.002f;
             CurrentNum += (ToNum - CurrentNum) * rate ;
 
-            if(Mathf.Abs(ToNum- CurrentNum)<1)
+            if(System.Math.Abs(ToNum- CurrentNum)<1)
             {
                 CurrentNum = DisplayNum = ToNum;
             }
 
-            DisplayNum = Mathf.RoundToInt(CurrentNum);
+            DisplayNum = (long)System.Math.Round(CurrentNum);
             if(comma)
                 label.text = DisplayNum.ToString("#,##0");
             else
@@ -68,9 +68,8 @@ public class IncreasingNum : MonoBehaviour {
             else
                 label.text = DisplayNum.ToString();
         }
-        // The start value is parsed back from the label, so the text must be a plain integer apart
-        // from the commas.
-        CurrentNum = DisplayNum =  long.Parse(label.text.Replace(",",string.Empty));
+        // The count starts from the number shown now.
+        CurrentNum = DisplayNum;
         ToNum = _num;
 
         rate = 0.01f;

@@ -18,7 +18,8 @@ public class NGUIBtn : MonoBehaviour
 	public bool Disabled;
 	private BoxCollider2D boxcollider;
 	/// <summary>
-	/// RealTime.time of the current press. 0 means not pressed and ends the long-press loop.
+	/// RealTime.time of the current press. 0 means not pressed and ends the long-press loop; a new
+	/// press ends the loop of the one before.
 	/// </summary>
 	private float pressTime;
 	private bool longPressTriggered;
@@ -72,8 +73,9 @@ public class NGUIBtn : MonoBehaviour
 	/// </summary>
 	IEnumerator LongPressUpdate(float delayTime)
 	{
+		float press = pressTime;
 		yield return new WaitForSeconds(delayTime);
-		if (pressTime > 0) 
+		if (pressTime > 0 && pressTime == press) 
 		{
 			if(longPressTriggered)
 			{
@@ -104,8 +106,8 @@ public class NGUIBtn : MonoBehaviour
 	public void	OnDrag( Vector2 delta )
 	{
 		Ray ray = UICamera.currentCamera.ScreenPointToRay( UICamera.currentTouch.pos );
-		RaycastHit hit;
-        if ((Physics.Raycast(ray, out hit, 10) == false ||
+		RaycastHit2D hit = Physics2D.GetRayIntersection(ray, 10);
+        if ((hit.collider == null ||
              hit.collider.gameObject.Equals(this.gameObject) == false))
         {
 			OnDragOut();

@@ -91,8 +91,8 @@ public class SpongeBtn : MonoBehaviour {
 			// While dragging, a raycast of up to 10 units checks whether the touch is still over
 			// this object. If it is not, the press look is undone.
 			Ray r = UICamera.currentCamera.ScreenPointToRay(UICamera.currentTouch.pos);
-			RaycastHit res;
-			if (!(Physics.Raycast(r, out res,10f) && res.collider.gameObject.Equals(gameObject)))
+			RaycastHit2D res = Physics2D.GetRayIntersection(r, 10f);
+			if (!(res.collider != null && res.collider.gameObject.Equals(gameObject)))
 			{
 				OnDragOut();
 			}

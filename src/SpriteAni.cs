@@ -34,12 +34,13 @@ public class SpriteAni : MonoBehaviour
     }
     
     /// <summary>
-    /// Rewinds to frame 0 so the next enable starts from the beginning. This requires a UI2DSprite
-    /// and at least one frame.
+    /// Rewinds to frame 0 so the next enable plays from the beginning, even after a finished
+    /// one-shot run. This requires a UI2DSprite and at least one frame.
     /// </summary>
     public void OnDisable()
     {
         mIndex = 0;
+        updatedone = false;
         mNguiSprite.sprite2D = frames[mIndex];
         mNguiSprite.nextSprite = frames[mIndex];
     }

@@ -175,6 +175,34 @@ public class ButtonTests : WidgetTest
 	}
 
 	[Fact]
+	public void NGUIBtnDragOverItKeepsTheLongPressAndAQuickRepressRunsOneLoop()
+	{
+		GameObject go = Button("plusBtn");
+		NGUIBtn btn = Add<NGUIBtn>(go, b => { b.target = receiver.gameObject; b.longPressEnable = true; });
+		go.SendMessage("OnPress", true);
+		Vector3 at = Camera.main.WorldToScreenPoint(go.transform.position);
+		UICamera.currentTouch.pos = new Vector2(at.x + 4, at.y);
+		go.SendMessage("OnDrag", new Vector2(4, 0));
+		EngineHost.Run(1f);
+		Assert.Equal(3, receiver.got.Count);
+		Assert.Equal(btn.changedColor, go.GetComponentInChildren<UILabel>().color);
+		Release(go);
+		EngineHost.Run(0.5f);
+
+		receiver.got.Clear();
+		receiver.at.Clear();
+		go.SendMessage("OnPress", true);
+		EngineHost.Run(0.1f);
+		Release(go);
+		EngineHost.Run(0.1f);
+		float pressed = Time.unscaledTime;
+		go.SendMessage("OnPress", true);
+		EngineHost.Run(1f);
+		Assert.Equal(4, receiver.got.Count);
+		Assert.Equal(0.5f + 1 / 60f, receiver.at[1] - pressed, 2);
+	}
+
+	[Fact]
 	public void SpongeBtnScalesOnPressAndSendsAfterTheTween()
 	{
 		GameObject go = Button("newsItem");
@@ -228,6 +256,25 @@ public class ButtonTests : WidgetTest
 		go.SendMessage("OnClick");
 		EngineHost.Run(0.2f);
 		Assert.Equal(2, receiver.got.Count);
+	}
+
+	[Fact]
+	public void CoolingBtnClearCooldownLeavesOtherButtonsRefilling()
+	{
+		CoolingBtn[] btns = new[] { "skillA", "skillB" }.Select(n =>
+		{
+			GameObject go = new GameObject(n);
+			go.AddComponent<BoxCollider2D>();
+			Child(go, "progress").AddComponent<UI2DSprite>();
+			return Add<CoolingBtn>(go, b => { b.target = receiver.gameObject; b.coolDone = "Done"; b.cooltime = 1f; });
+		}).ToArray();
+		foreach (CoolingBtn b in btns) b.gameObject.SendMessage("OnClick");
+		EngineHost.Run(0.5f);
+		btns[0].clearCooldown();
+		Assert.Equal(1f, btns[0].progress.fillAmount);
+		EngineHost.Run(0.6f);
+		Assert.Equal(1f, btns[1].progress.fillAmount);
+		Assert.Equal(new[] { "Done:skillB" }, receiver.got);
 	}
 }
 
@@ -323,6 +370,19 @@ public class AnimationWidgetTests : WidgetTest
 	}
 
 	[Fact]
+	public void SpriteAniKeptOnItsLastFramePlaysAgainWhenShownAgain()
+	{
+		GameObject go = new GameObject("effect");
+		UI2DSprite sprite = go.AddComponent<UI2DSprite>();
+		Sprite[] frames = Faces(3);
+		Add<SpriteAni>(go, a => { a.frames = frames; a.framerate = 0.1f; a.destoryAfterAni = false; });
+		Assert.Equal(new[] { 1, 2 }, Shown(sprite, frames, 0.5f));
+		go.SetActive(false);
+		go.SetActive(true);
+		Assert.Equal(new[] { 0, 1, 2 }, Shown(sprite, frames, 0.5f));
+	}
+
+	[Fact]
 	public void SpriteAniLoopsAndPingPongTurnsAtBothEnds()
 	{
 		GameObject go = new GameObject("idol");
@@ -361,6 +421,23 @@ public class AnimationWidgetTests : WidgetTest
 		Assert.Equal("20", label.text);
 		EngineHost.Run(3f);
 		Assert.Equal("7,000", label.text);
+	}
+
+	[Fact]
+	public void IncreasingNumCountsFromABlankLabelAndToLargeTargets()
+	{
+		GameObject go = new GameObject("MoneyNum");
+		UILabel label = go.AddComponent<UILabel>();
+		IncreasingNum num = go.AddComponent<IncreasingNum>();
+		num.SetNum(500);
+		EngineHost.Run(3f);
+		Assert.Equal("500", label.text);
+		num.SetNum(123456789);
+		EngineHost.Run(4f);
+		Assert.Equal("123,456,789", label.text);
+		num.SetNum(3000000000L);
+		EngineHost.Run(4f);
+		Assert.Equal("3,000,000,000", label.text);
 	}
 
 	[Fact]

@@ -17,6 +17,8 @@ static class NGUIHost
 
 	internal static int NextDepth() { return ++lastDepth; }
 
+	internal static UICamera.MouseOrTouch NewTouch() { return new UICamera.MouseOrTouch(); }
+
 	// UIGrid/UITable layout: active children in child order, perLine cells a row (0 = one column).
 	internal static void Layout(Transform parent, int perLine, float cellWidth, float cellHeight)
 	{
@@ -46,6 +48,6 @@ static class NGUIHost
 		tweens.Clear();
 		typewriters.Clear();
 		lastDepth = 0;
-		UICamera.currentTouch = new UICamera.MouseOrTouch();
+		UICamera.currentTouch = NewTouch();
 	}
 }

@@ -11,7 +11,8 @@ public class UICamera : MonoBehaviour
 
 	public static Camera currentCamera { get { return Camera.main; } }
 
-	public static MouseOrTouch currentTouch = new MouseOrTouch();
+	// Made by NGUIHost, so that its reset (a fresh touch for each run) is registered before a touch is used.
+	public static MouseOrTouch currentTouch = NGUIHost.NewTouch();
 }
 
 public class UIEventListener : MonoBehaviour

@@ -118,7 +118,12 @@ namespace UnityEngine
 			return new Vector3(Screen.width * (rect.x + rect.width / 2) + d.x * pixelsPerUnit, Screen.height * (rect.y + rect.height / 2) + d.y * pixelsPerUnit, d.z);
 		}
 
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(new Vector3(p.x, p.y, transform.position.z), Vector3.forward); }
+		public Ray ScreenPointToRay(Vector3 p)
+		{
+			float pixelsPerUnit = Screen.height * rect.height / (2 * orthographicSize);
+			Vector3 d = new Vector3(p.x - Screen.width * (rect.x + rect.width / 2), p.y - Screen.height * (rect.y + rect.height / 2), 0) / pixelsPerUnit;
+			return new Ray(transform.position + d, Vector3.forward);
+		}
 	}
 
 	public struct Ray
@@ -136,6 +141,33 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get { return null; } }
+	}
+
+	public struct RaycastHit2D
+	{
+		public Collider2D collider;
+	}
+
+	/// <summary>2D physics: a ray along z meets an enabled BoxCollider2D (Unity's default size 1x1, scaled
+	/// with its object) lying in the plane of its object; the nearest within the distance is hit.</summary>
+	public static class Physics2D
+	{
+		public static RaycastHit2D GetRayIntersection(Ray ray, float distance)
+		{
+			RaycastHit2D hit = new RaycastHit2D();
+			float nearest = distance;
+			foreach (BoxCollider2D c in (BoxCollider2D[])Object.FindObjectsOfType(typeof(BoxCollider2D)))
+			{
+				Vector3 at = c.transform.position, size = c.transform.lossyScale;
+				float along = (at.z - ray.origin.z) / ray.direction.z;
+				if (along < 0 || along > nearest) continue;
+				Vector3 p = ray.origin + ray.direction * along;
+				if (Math.Abs(p.x - at.x) > Math.Abs(size.x) / 2 || Math.Abs(p.y - at.y) > Math.Abs(size.y) / 2) continue;
+				hit.collider = c;
+				nearest = along;
+			}
+			return hit;
+		}
 	}
 
 	/// <summary>3D physics with no 3D colliders in the scene: a ray never hits.</summary>
