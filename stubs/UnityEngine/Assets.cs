@@ -132,16 +132,9 @@ namespace UnityEngine
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
 	}
 
-	public class Collider : Component { }
-
 	public class Collider2D : Behaviour { }
 
 	public class BoxCollider2D : Collider2D { }
-
-	public struct RaycastHit
-	{
-		public Collider collider { get { return null; } }
-	}
 
 	public struct RaycastHit2D
 	{
@@ -167,16 +160,6 @@ namespace UnityEngine
 				nearest = along;
 			}
 			return hit;
-		}
-	}
-
-	/// <summary>3D physics with no 3D colliders in the scene: a ray never hits.</summary>
-	public static class Physics
-	{
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			hitInfo = new RaycastHit();
-			return false;
 		}
 	}
 }
