@@ -65,7 +65,7 @@ public class AchievePage : MonoBehaviour {
 					int q = int.Parse (s [1]);
 
 					o.Find ("progress/percent").GetComponent<UILabel> ().text = string.Format("{0}/{1}", q, maxrubynum[type-1]);
-					o.Find ("progress").GetComponent<UIProgressBar> ().value = (float)q / (float)maxrubynum[type-1];
+					o.Find ("progress").GetComponent<UIProgressBar> ().value = (float)q / maxrubynum[type-1];
 
 					int r = int.Parse (s [2]);
 					

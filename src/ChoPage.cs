@@ -270,7 +270,7 @@ public class ChoPage : MonoBehaviour {
 			for(int i=0; i<lstIdol.Count; i++) {
 				Idols info = lstIdol[i];
 				
-				GameObject idolObj = (GameObject)Instantiate(idol);
+				GameObject idolObj = Instantiate(idol);
 				idolObj.SetActive(true);
 				idolObj.name = "idol" + i;
 				idolObj.transform.parent = idolGridT;

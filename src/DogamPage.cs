@@ -692,7 +692,7 @@ public class DogamPage : MonoBehaviour {
         UI2DSprite uisp = ani.GetComponent<UI2DSprite>();
         uisp.sprite2D = ani.frames[0];
         uisp.MakePixelPerfect();
-        float rate = (float)uisp.height / (float)uisp.width;
+        float rate = (float)uisp.height / uisp.width;
         if (heightrate < 0.6f)
         {
             uisp.width = (int)(240 * heightrate);

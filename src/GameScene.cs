@@ -231,7 +231,7 @@ public class GameScene : MonoBehaviour
                 MoneyNum.text = SpongeUtils.numToHan(money);
                 levelView.text = string.Format("Lv. {0} {1}", level, PackagePage.setTeamTitle(level));
                 maxExp = level * level + level;
-                progressBar.value = (float)exp / (float)maxExp;
+                progressBar.value = (float)exp / maxExp;
                 percent.text = string.Format("{0:P}", progressBar.value);
                 if (newsCount > 0)
                 {
@@ -412,7 +412,7 @@ public class GameScene : MonoBehaviour
                 MoneyNum.text = SpongeUtils.numToHan(money);
                 levelView.text = string.Format("Lv. {0} {1}", level, PackagePage.setTeamTitle(level));
                 maxExp = level * level + level;
-                progressBar.value = (float)exp / (float)maxExp;
+                progressBar.value = (float)exp / maxExp;
                 percent.text = string.Format("{0:P}", progressBar.value);
                 if (isShopNews)
                 {

@@ -114,7 +114,7 @@ public class MemberPage : MonoBehaviour {
 	private void drawList() {
 		SpongeUtils.DestroyAllChild(list);
 		for(int i=0; i<lstIdol.Count; i++) {
-			GameObject card = Instantiate(idol) as GameObject;
+			GameObject card = Instantiate(idol);
 			card.SetActive(true);
 			card.name = "idol" + i;
 			card.transform.parent = list;

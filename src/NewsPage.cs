@@ -120,7 +120,7 @@ public class NewsPage : MonoBehaviour {
 
 				gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 
-				progressBar.value = (float)gameScene.exp / (float)gameScene.maxExp;
+				progressBar.value = (float)gameScene.exp / gameScene.maxExp;
 				percent.text = string.Format("{0:P}", progressBar.value);
 			}
 		});
@@ -181,7 +181,7 @@ public class NewsPage : MonoBehaviour {
 
 			News n = lstNews[i];
 
-			GameObject child = Instantiate(newsitem) as GameObject;
+			GameObject child = Instantiate(newsitem);
 			child.SetActive(true);
 			child.name = "news"+i;
 
@@ -370,7 +370,7 @@ public class NewsPage : MonoBehaviour {
 			if(image.gameObject.activeInHierarchy){
 				image.MakePixelPerfect();
 
-				float height = (float)image.height / (float)image.width;
+				float height = (float)image.height / image.width;
 				image.width = 650;
 				image.height = (int)(650 * height);
 			}
@@ -703,7 +703,7 @@ public class NewsPage : MonoBehaviour {
 							return;
 						}
 
-						GameObject battlePage = (GameObject)Instantiate((GameObject)Resources.Load("Prefabs/battlePage"));
+						GameObject battlePage = Instantiate((GameObject)Resources.Load("Prefabs/battlePage"));
 						battlePage.name = "battlePage";
 						battlePage.transform.parent = Camera.main.transform;
 						battlePage.transform.localScale = Vector3.one;
@@ -798,7 +798,7 @@ public class NewsPage : MonoBehaviour {
 						gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 					}
 
-					progressBar.value = (float)gameScene.exp / (float)gameScene.maxExp;
+					progressBar.value = (float)gameScene.exp / gameScene.maxExp;
 					percent.text = string.Format("{0:P}", progressBar.value);
 				} else if (int.Parse(keep["news_type"]) == 3 || int.Parse(keep["news_type"]) == 15 || 
 					int.Parse(keep["news_type"]) == 16 || int.Parse(keep["news_type"]) == 17 || 
@@ -827,7 +827,7 @@ public class NewsPage : MonoBehaviour {
 						gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 					}
 
-					progressBar.value = (float)gameScene.exp / (float)gameScene.maxExp;
+					progressBar.value = (float)gameScene.exp / gameScene.maxExp;
 					percent.text = string.Format("{0:P}", progressBar.value);
 				} else {
 					gameScene.exp += 10;
@@ -840,7 +840,7 @@ public class NewsPage : MonoBehaviour {
 						levelView.text = "Lv. "+gameScene.level+" "+levelTitle;
 					}
 
-					progressBar.value = (float)gameScene.exp / (float)gameScene.maxExp;
+					progressBar.value = (float)gameScene.exp / gameScene.maxExp;
 					percent.text = string.Format("{0:P}", progressBar.value);
 				}
 
@@ -970,7 +970,7 @@ public class NewsPage : MonoBehaviour {
 									gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 
 									if(progressBar!=null){
-										progressBar.value = (float)gameScene.exp / (float)gameScene.maxExp;
+										progressBar.value = (float)gameScene.exp / gameScene.maxExp;
 										percent.text = string.Format("{0:P}", progressBar.value);
 
 										RubyNum.SetNum(gameScene.cash);
@@ -994,7 +994,7 @@ public class NewsPage : MonoBehaviour {
 					if (keep["news_btn"].Equals(GameManager.Instance.getString("스카웃 하러 가기"))) {
 						transform.DOLocalMoveZ(0, 0.8f, false).OnComplete(()=>{
 							Destroy (gameObject);
-							GameObject scoutPage = (GameObject)Instantiate((GameObject)Resources.Load("Prefabs/scoutPage"));
+							GameObject scoutPage = Instantiate((GameObject)Resources.Load("Prefabs/scoutPage"));
 							scoutPage.name = "scoutPage";
 							scoutPage.transform.parent = Camera.main.transform;
 							scoutPage.transform.localScale = Vector3.one;
@@ -1007,7 +1007,7 @@ public class NewsPage : MonoBehaviour {
 					} else if (keep["news_btn"].Equals(GameManager.Instance.getString("증설 하러 가기"))) {
 						transform.DOLocalMoveZ(0, 0.8f, false).OnComplete(()=>{
 							Destroy (gameObject);
-							GameObject shopPage = (GameObject)Instantiate((GameObject)Resources.Load("Prefabs/shopPage"));
+							GameObject shopPage = Instantiate((GameObject)Resources.Load("Prefabs/shopPage"));
 							shopPage.name = "shopPage";
 							shopPage.transform.parent = Camera.main.transform;
 							shopPage.transform.localScale = Vector3.one;
@@ -1232,7 +1232,7 @@ public class NewsPage : MonoBehaviour {
 					
 					gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 					
-					progressBar.value = (float)gameScene.exp / (float)gameScene.maxExp;
+					progressBar.value = (float)gameScene.exp / gameScene.maxExp;
 					percent.text = string.Format("{0:P}", progressBar.value);
 					
 					RubyNum.SetNum(gameScene.cash);
@@ -1253,7 +1253,7 @@ public class NewsPage : MonoBehaviour {
 
 	void InfoClick(GameObject obj){
 
-		GameObject helpDialog = (GameObject)Instantiate((GameObject)Resources.Load("Prefabs/AlertDialogLong"));
+		GameObject helpDialog = Instantiate((GameObject)Resources.Load("Prefabs/AlertDialogLong"));
 		helpDialog.name = "AlertDialogLong";
 		Vector3 pos1 = helpDialog.transform.localPosition;
 		helpDialog.transform.parent = Camera.main.transform;
@@ -1835,7 +1835,7 @@ public class NewsPage : MonoBehaviour {
 						
 						gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 						
-						progressBar.value = (float)gameScene.exp / (float)gameScene.maxExp;
+						progressBar.value = (float)gameScene.exp / gameScene.maxExp;
 						percent.text = string.Format("{0:P}", progressBar.value);
 							
 						RubyNum.SetNum(gameScene.cash);

@@ -314,7 +314,7 @@ public class RankPage : MonoBehaviour {
 		{
 			Rank idol = list[i];
 			
-			GameObject obj = Instantiate (item) as GameObject;
+			GameObject obj = Instantiate (item);
 			obj.SetActive(true);
 			obj.name = "item"+i;
 			obj.GetComponent<UIDragScrollView>().scrollView = tabscroll[page];

@@ -1232,7 +1232,7 @@ public class ShopPage : MonoBehaviour {
 		SpongeUtils.DestroyAllChild (tabscroll [page].transform.Find("Grid"));
 		for(int i = 0; i < list.Count; i++){
 			Shop temp = list [i];
-			GameObject o = Instantiate (item)as GameObject;
+			GameObject o = Instantiate (item);
 			o.SetActive(true);
 			o.name = "item" + i.ToString ();
 			o.transform.parent = tabscroll [page].transform.Find("Grid");

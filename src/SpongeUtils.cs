@@ -100,7 +100,7 @@ public  static class SpongeUtils
 		byte num3 = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
 		byte num4 = byte.MaxValue;
 		
-		return (Color) new Color32(num1, num2, num3, num4);
+		return new Color32(num1, num2, num3, num4);
 	}
 
 
@@ -127,7 +127,7 @@ public  static class SpongeUtils
 			string dbString = "";
 			// n is the number of full 4-digit groups and m is the shorter leading group. For 10
 			// digits, n=2 and m=2.
-			int n = (int)Mathf.Floor((float)(inputstring.Length / pos));
+			int n = (int)Mathf.Floor(inputstring.Length / pos);
 			var m = inputstring.Length - pos * n;
 			if (m > 0)
 			{

@@ -923,7 +923,7 @@ public class StrongPage : MonoBehaviour
 		for (int i = 0; i < lstIdol.Count; i++) {
 			Idols mIdol = lstIdol [i];
 
-			GameObject dictIdol = Instantiate (idol) as GameObject;
+			GameObject dictIdol = Instantiate (idol);
 			dictIdol.SetActive (true);
 
 			dictIdol.name = "idol" + i;
