@@ -557,7 +557,7 @@ public class GameManager : MonoBehaviour {
         {
 		bool show = false;
 			string timeStr = PlayerPrefs.GetString ("addseetime");
-			long now = DateTime.UtcNow.Ticks / 10000000;
+			long now = DateTime.UtcNow.Ticks / TimeSpan.TicksPerSecond;
 			if (timeStr.Length > 0) {
 				double time = double.Parse (timeStr);
 				if (Math.Abs (now - time) > 120) {

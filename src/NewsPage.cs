@@ -401,7 +401,7 @@ public class NewsPage : MonoBehaviour {
 				long longDiff = date1 - longNow;
 				longDiff = longDiff + 5;
 
-				int timeDiff = (int) (longDiff / 10000000);
+				int timeDiff = (int) (longDiff / TimeSpan.TicksPerSecond);
 				int diffInMinutes = timeDiff / 60;
 				int diffInHours = diffInMinutes / 60;
 

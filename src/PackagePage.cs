@@ -411,7 +411,7 @@ public class PackagePage : MonoBehaviour {
 		case 129: name = "초아"; break;
 		case 132: name = "아리"; break;
 		default: 
-			int rand = Random.Range(0, 114);
+			int rand = Random.Range(0, gameScene.names.Length);
 			name = gameScene.names[rand];
 			break;
 		}
