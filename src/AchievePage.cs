@@ -20,8 +20,7 @@ public class AchievePage : MonoBehaviour {
 		string url = "http://203.0.113.10/Member.php?Type=loaddon&qID=" + gameScene.qID;
 		GameManager.Instance.WebConnect(url, (result) => {
 			if(result.Contains("ok")) {
-				string[] tmp = result.Split ('◀');
-				RubyNum.SetInitNum(int.Parse(tmp[2]));
+				RubyNum.SetInitNum(int.Parse(result.Split ('◀')[2]));
 				getTrophyInfo();
 			} else {
 				GameManager.Instance.Toast (GameManager.Instance.getString("네트워크 상태를 확인해주세요"));
@@ -67,9 +66,7 @@ public class AchievePage : MonoBehaviour {
 					o.Find ("progress/percent").GetComponent<UILabel> ().text = string.Format("{0}/{1}", q, maxrubynum[type-1]);
 					o.Find ("progress").GetComponent<UIProgressBar> ().value = (float)q / maxrubynum[type-1];
 
-					int r = int.Parse (s [2]);
-					
-					if(r == 0) { //보상 미수령 -> 수령 버튼 활성화
+					if(int.Parse (s [2]) == 0) { //보상 미수령 -> 수령 버튼 활성화
 						o.Find ("btn").GetComponent<SpongeBtn> ().setDisable (false);
 					} else { //수령완료
 						o.Find ("btn").GetComponent<SpongeBtn> ().setDisable (true);
@@ -86,9 +83,7 @@ public class AchievePage : MonoBehaviour {
 		}
 		getRubyAni = 1;
 
-		string name = g.transform.parent.gameObject.name;
-
-		int type = int.Parse (name.Replace ("trophy", string.Empty));
+		int type = int.Parse (g.transform.parent.gameObject.name.Replace ("trophy", string.Empty));
 
 		int getRuby = int.Parse (g.transform.Find ("ruby/num").GetComponent<UILabel> ().text);
 

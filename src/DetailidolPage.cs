@@ -179,7 +179,6 @@ public class DetailidolPage : MonoBehaviour {
 		int stat5 = row.getStatE() + row.getStep();
 		int stat6 = row.getStatF() + row.getStep();
 		int stat7 = row.getStatG() + row.getStep();
-		int intLove = row.getLove();
 
 		switch (row.getStep()) {
 		case 11:

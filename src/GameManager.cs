@@ -199,8 +199,7 @@ public class GameManager : MonoBehaviour {
 		launguageList.Clear();
 		if(Launguage!=SystemLanguage.Korean){
 			string la = Launguage.ToString();
-			string cond = "XmlData/localization";			
-			TextAsset binAsset = (TextAsset)Resources.Load(cond, typeof(TextAsset));
+			TextAsset binAsset = (TextAsset)Resources.Load("XmlData/localization", typeof(TextAsset));
 			XmlTextReader reader = new XmlTextReader(new StringReader(binAsset.text)); 
 			while (reader.Read()) {
 				if(reader.NodeType == XmlNodeType.Element){

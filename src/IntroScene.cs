@@ -125,8 +125,7 @@ public class IntroScene : MonoBehaviour {
             }
             else if (result.Contains("update"))
             {
-                int r = Random.Range(0, 2);
-                int type = r + 1;
+                int type = Random.Range(0, 2) + 1;
 
                 qKey = Md5Sum(qID + "rtfgq");
                 strUrl = "http://203.0.113.10/News.php?Type=get_news&qType=1&qCount=" + type + "&qRe=1&qID=" + qID + "&Key=" + qKey;

@@ -162,9 +162,7 @@ public class NewsPage : MonoBehaviour {
 			}
 		}
 
-		List<News> lstNews2 = loadDataMine();
-
-		lstNews.AddRange(lstNews2);
+		lstNews.AddRange(loadDataMine());
 
 		loadData();
 	}
@@ -450,9 +448,7 @@ public class NewsPage : MonoBehaviour {
 
 		newsList.list.AddRange(lstNews2);
 
-		string news2 = JsonWriter.Serialize(newsList);
-
-		EncryptedPlayerPrefs.SetString("localnews", news2);
+		EncryptedPlayerPrefs.SetString("localnews", JsonWriter.Serialize(newsList));
 	}
 
 	public void doCreate(string subject,string content,int type,string amount,int good,string qa1,string qa2,string btn,string btn2,string _name,

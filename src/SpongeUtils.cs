@@ -98,9 +98,8 @@ public  static class SpongeUtils
 		byte num1 = byte.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
 		byte num2 = byte.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
 		byte num3 = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
-		byte num4 = byte.MaxValue;
 		
-		return new Color32(num1, num2, num3, num4);
+		return new Color32(num1, num2, num3, byte.MaxValue);
 	}
 
 

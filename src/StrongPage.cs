@@ -1003,8 +1003,7 @@ public class StrongPage : MonoBehaviour
 			GameObject check = dictIdol.transform.Find ("check").gameObject;
 			UI2DSprite image = dictIdol.transform.Find ("image").GetComponent<UI2DSprite> ();
 
-			int getSound = mIdol.getSound();
-			if (getSound == 1) {
+			if (mIdol.getSound() == 1) {
 				check.SetActive (false);
 				medal.sprite2D = ic_lock_little;
 			} else {
