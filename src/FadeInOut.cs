@@ -35,14 +35,14 @@ public class FadeInOut : MonoBehaviour
         IEnumerator FadeIn()
         {
 
-                float i = 1f;
+                float alpha = 1f;
 
-                while(i >= -1*(0.05f/fadetime))
+                while(alpha >= -1*(0.05f/fadetime))
                 {
-                        fadeimage.alpha = i;
+                        fadeimage.alpha = alpha;
                          
                         yield return new WaitForSeconds(0.05f);
-                        i -= 0.05f/fadetime;
+                        alpha -= 0.05f/fadetime;
                 }
 
                 Destroy(this.gameObject);
@@ -58,13 +58,13 @@ public class FadeInOut : MonoBehaviour
         IEnumerator FadeOut()
         {
 
-                float i = 0f;
+                float alpha = 0f;
 
-                while(i <= 1 + (0.05f/fadetime))
+                while(alpha <= 1 + (0.05f/fadetime))
                 {
-                        fadeimage.alpha = i;
+                        fadeimage.alpha = alpha;
                         yield return new WaitForSeconds(0.05f);
-                        i += 0.05f/fadetime;
+                        alpha += 0.05f/fadetime;
                 }
 
 

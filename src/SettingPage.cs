@@ -88,8 +88,8 @@ public class SettingPage : MonoBehaviour
         {
             SystemLanguage language = (SystemLanguage)i;
             // The enum name, such as "Korean", must match the button object's name exactly.
-            string v = language + "";
-            if (v.Equals(obj.name))
+            string languageName = language + "";
+            if (languageName.Equals(obj.name))
             {
                 GameManager.Instance.Launguage = language;
                 break;

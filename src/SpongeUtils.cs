@@ -95,11 +95,11 @@ public  static class SpongeUtils
 	{
 		if (hex.Length < 6)
 			return Color.white;
-		byte num1 = byte.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
-		byte num2 = byte.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
-		byte num3 = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
+		byte red = byte.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
+		byte green = byte.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
+		byte blue = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
 		
-		return new Color32(num1, num2, num3, byte.MaxValue);
+		return new Color32(red, green, blue, byte.MaxValue);
 	}
 
 
@@ -212,16 +212,16 @@ public  static class SpongeUtils
 	public static bool eulrlega(string word)
 	{
 	
-		char Word = word [word.Length - 1];
+		char lastChar = word [word.Length - 1];
 		
 		//Hangul Syllables: AC00–D7A3
-		if (Word < '가')
+		if (lastChar < '가')
 		   return true;
 		 
       
-      Word -= '가';
+      lastChar -= '가';
 		
-		char jongsung = (char)((Word % 28) + 0x11A7);
+		char jongsung = (char)((lastChar % 28) + 0x11A7);
 		
 		if(jongsung == 0x11A7)
 			return false;

@@ -94,8 +94,8 @@ public class TalkPage : MonoBehaviour
 
 	string getTalkString (string text)
 	{
-		string text1 = GameManager.Instance.getString( text.Substring (2, text.Length - 2));
-		return text.Substring (0, 2) + text1;
+		string translated = GameManager.Instance.getString( text.Substring (2, text.Length - 2));
+		return text.Substring (0, 2) + translated;
 
 	}
 
