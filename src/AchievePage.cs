@@ -11,7 +11,7 @@ public class AchievePage : MonoBehaviour {
 	int getRubyAni = 0;
 	bool isChanged = false;
 
-	int[] maxrubynum = { 10, 100, 2, 10, 3, 30, 30, 3, 10, 10 }; //순서대로 트로피 획득 조건
+	int[] trophyGoals = { 10, 100, 2, 10, 3, 30, 30, 3, 10, 10 }; //순서대로 트로피 획득 조건
 
 	// Use this for initialization
 	public void Start () {
@@ -43,7 +43,7 @@ public class AchievePage : MonoBehaviour {
 	void getTrophyInfo() {
 		for(int i=0; i < gridT.childCount; i++) {
 			Transform o = gridT.GetChild(i);
-			o.Find ("progress/percent").GetComponent<UILabel> ().text = string.Format("{0}/{1}", 0, maxrubynum[i]);
+			o.Find ("progress/percent").GetComponent<UILabel> ().text = string.Format("{0}/{1}", 0, trophyGoals[i]);
 			o.Find ("progress").GetComponent<UIProgressBar> ().value = 0;
 			o.Find ("btn").GetComponent<SpongeBtn> ().setDisable (true);
 		}
@@ -61,10 +61,10 @@ public class AchievePage : MonoBehaviour {
 
 					Transform o = gridT.Find ("trophy" + type.ToString ());
 
-					int q = int.Parse (s [1]);
+					int progress = int.Parse (s [1]);
 
-					o.Find ("progress/percent").GetComponent<UILabel> ().text = string.Format("{0}/{1}", q, maxrubynum[type-1]);
-					o.Find ("progress").GetComponent<UIProgressBar> ().value = (float)q / maxrubynum[type-1];
+					o.Find ("progress/percent").GetComponent<UILabel> ().text = string.Format("{0}/{1}", progress, trophyGoals[type-1]);
+					o.Find ("progress").GetComponent<UIProgressBar> ().value = (float)progress / trophyGoals[type-1];
 
 					if(int.Parse (s [2]) == 0) { //보상 미수령 -> 수령 버튼 활성화
 						o.Find ("btn").GetComponent<SpongeBtn> ().setDisable (false);

@@ -121,21 +121,21 @@ public class RankPage : MonoBehaviour {
 			lastPoint = 0; lastRank = 0;
 			for (int i = 0; i < data.Length - 1; i++)
 			{
-				string[] idolData = data[i].Split ('▼');
-				Rank idol = new Rank();
-				if (lastPoint != 0 && lastRank != 0 && lastPoint == int.Parse (idolData[0]))
+				string[] rankData = data[i].Split ('▼');
+				Rank entry = new Rank();
+				if (lastPoint != 0 && lastRank != 0 && lastPoint == int.Parse (rankData[0]))
 				{
-					idol.setNum(lastRank);
+					entry.setNum(lastRank);
 				}
 				else
 				{
-					idol.setNum(i);
+					entry.setNum(i);
 					lastRank = i;
 				}
-				lastPoint = int.Parse (idolData[0]);
-				idol.setPoint( int.Parse (idolData[0]) );
-				idol.setName(idolData[1]);
-				getList.Add(idol);
+				lastPoint = int.Parse (rankData[0]);
+				entry.setPoint( int.Parse (rankData[0]) );
+				entry.setName(rankData[1]);
+				getList.Add(entry);
 			}
 			
 			GameManager.Instance.WebConnect(strUrl3, result2 => {
@@ -144,21 +144,21 @@ public class RankPage : MonoBehaviour {
 				lastPoint = 0; lastRank = 0;
 				for (int i = 0; i < data.Length - 1; i++)
 				{
-					string[] idolData = data[i].Split ('▼');
-					Rank idol = new Rank();
-					if (lastPoint != 0 && lastRank != 0 && lastPoint == int.Parse (idolData[0]))
+					string[] rankData = data[i].Split ('▼');
+					Rank entry = new Rank();
+					if (lastPoint != 0 && lastRank != 0 && lastPoint == int.Parse (rankData[0]))
 					{
-						idol.setNum(lastRank);
+						entry.setNum(lastRank);
 					}
 					else
 					{
-						idol.setNum(i);
+						entry.setNum(i);
 						lastRank = i;
 					}
-					lastPoint = int.Parse (idolData[0]);
-					idol.setPoint( int.Parse (idolData[0]) );
-					idol.setName(idolData[1]);
-					getList2.Add(idol);
+					lastPoint = int.Parse (rankData[0]);
+					entry.setPoint( int.Parse (rankData[0]) );
+					entry.setName(rankData[1]);
+					getList2.Add(entry);
 				}
 				
 				GameManager.Instance.WebConnect(strUrl, result => {
@@ -312,7 +312,7 @@ public class RankPage : MonoBehaviour {
 		SpongeUtils.DestroyAllChild(tabscroll[page].transform.Find ("Grid"));
 		for (int i = 0; i < list.Count; i++)
 		{
-			Rank idol = list[i];
+			Rank entry = list[i];
 			
 			GameObject obj = Instantiate (item);
 			obj.SetActive(true);
@@ -327,25 +327,25 @@ public class RankPage : MonoBehaviour {
 			UILabel txt = obj.transform.Find ("text").GetComponent<UILabel>();
 			UILabel pnt = obj.transform.Find ("point").GetComponent<UILabel>();
 			
-			txt.text = idol.getName();
-			if (idol.getNum () < 3)
+			txt.text = entry.getName();
+			if (entry.getNum () < 3)
 			{
-				ribbon.sprite2D = ranks[idol.getNum()];
+				ribbon.sprite2D = ranks[entry.getNum()];
 				rank.text = string.Empty;
 			}
 			else
 			{
 				ribbon.sprite2D = null;
-				rank.text = GameManager.Instance.getString("1위").Replace("1", (idol.getNum()+1)+"");
+				rank.text = GameManager.Instance.getString("1위").Replace("1", (entry.getNum()+1)+"");
 			}
 			
 			if (page == 1)
 			{
-				pnt.text = "Lv. " + idol.getPoint ();
+				pnt.text = "Lv. " + entry.getPoint ();
 			}
 			else
 			{
-				pnt.text = GameManager.Instance.getString("1점").Replace("1", idol.getPoint ()+"");
+				pnt.text = GameManager.Instance.getString("1점").Replace("1", entry.getPoint ()+"");
 			}
 		}
 		tabscroll[page].transform.Find ("Grid").GetComponent<UIGrid>().Reposition();

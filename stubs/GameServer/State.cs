@@ -14,7 +14,7 @@ public sealed class State
 	public const int StartLevel = 1;
 	public const int StartStar = 0;
 
-	/// <summary>Trophy types 1..10 and the progress each needs (AchievePage.maxrubynum).</summary>
+	/// <summary>Trophy types 1..10 and the progress each needs (AchievePage.trophyGoals).</summary>
 	public static readonly int[] TrophyMax = { 10, 100, 2, 10, 3, 30, 30, 3, 10, 10 };
 
 	public bool Maintenance;
