@@ -104,10 +104,10 @@ public class GameManager : MonoBehaviour {
 		RewardBasedVideoAd.Instance.LoadAd(request, "YOUR_ADMOB_REWARDED_VIDEO_UNIT_ID");
 	}
 
-	public void ShowVideo(string _g)
+	public void ShowVideo(string objectName)
 	{
 		// 외부에서 요청한 게임 오브젝트로 메시지를 받아야 하므로 따로 보관합니다.
-		videoRequestObject = _g;
+		videoRequestObject = objectName;
 
 		if (GameManager.Instance.debugMode == true) {
 			SpongeUtils.BroadcastAll ("VideoRewarded", videoRequestObject);
@@ -211,10 +211,10 @@ public class GameManager : MonoBehaviour {
 							if(length > maxlanguageLength){
 								length = maxlanguageLength;
 							}
-							string a = korean.Substring(0,length);
-							if(!launguageList.Contains(a)){
-								launguageList.Add(a);
-								int index = launguageList.IndexOf(a);
+							string key = korean.Substring(0,length);
+							if(!launguageList.Contains(key)){
+								launguageList.Add(key);
+								int index = launguageList.IndexOf(key);
 								launguage.Add(index,attr);
 							}else{
 								Debug.Log(korean);

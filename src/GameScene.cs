@@ -229,7 +229,7 @@ public class GameScene : MonoBehaviour
                 PointNum.SetInitNum(point);
                 starView.SetInitNum(starpoint);
                 MoneyNum.text = SpongeUtils.numToHan(money);
-                levelView.text = string.Format("Lv. {0} {1}", level, PackagePage.setTeamTitle(level));
+                levelView.text = string.Format("Lv. {0} {1}", level, PackagePage.getTeamTitle(level));
                 maxExp = level * level + level;
                 progressBar.value = (float)exp / maxExp;
                 percent.text = string.Format("{0:P}", progressBar.value);
@@ -410,7 +410,7 @@ public class GameScene : MonoBehaviour
                 GameManager.Instance.ToMobileNative("leader1", point.ToString());
                 starView.SetInitNum(starpoint);
                 MoneyNum.text = SpongeUtils.numToHan(money);
-                levelView.text = string.Format("Lv. {0} {1}", level, PackagePage.setTeamTitle(level));
+                levelView.text = string.Format("Lv. {0} {1}", level, PackagePage.getTeamTitle(level));
                 maxExp = level * level + level;
                 progressBar.value = (float)exp / maxExp;
                 percent.text = string.Format("{0:P}", progressBar.value);
@@ -552,12 +552,12 @@ public class GameScene : MonoBehaviour
         {
             case "setting":
 
-                GameObject savePage = (GameObject)Instantiate(Resources.Load("Prefabs/settingPage"));
-                savePage.name = "settingPage";
-                savePage.transform.parent = Camera.main.transform;
-                savePage.transform.localScale = Vector3.one;
-                savePage.transform.localPosition = Vector3.zero;
-                savePage.GetComponent<SettingPage>().gameScene = this;
+                GameObject settingPage = (GameObject)Instantiate(Resources.Load("Prefabs/settingPage"));
+                settingPage.name = "settingPage";
+                settingPage.transform.parent = Camera.main.transform;
+                settingPage.transform.localScale = Vector3.one;
+                settingPage.transform.localPosition = Vector3.zero;
+                settingPage.GetComponent<SettingPage>().gameScene = this;
 
                 break;
             case "help":
@@ -872,8 +872,8 @@ public class GameScene : MonoBehaviour
 
     void idolClick(GameObject g)
     {
-        int idolR = int.Parse(g.transform.parent.gameObject.name.Replace("idol", string.Empty)) - 1;
-        if (!memberMap.ContainsKey(idolR))
+        int place = int.Parse(g.transform.parent.gameObject.name.Replace("idol", string.Empty)) - 1;
+        if (!memberMap.ContainsKey(place))
         {
             GameManager.Instance.Chat(GameManager.Instance.getString("멤버를 배치하자!"));
             return;
@@ -884,7 +884,7 @@ public class GameScene : MonoBehaviour
         detailidolPage.transform.localScale = Vector3.one;
         detailidolPage.transform.localPosition = Vector3.zero;
         detailidolPage.GetComponent<DetailidolPage>().gameScene = this;
-        detailidolPage.GetComponent<DetailidolPage>().setPlace(idolR, null);
+        detailidolPage.GetComponent<DetailidolPage>().setPlace(place, null);
     }
     void rubyBtnClick(GameObject g)
     {

@@ -29,10 +29,10 @@ public class IntroScene : MonoBehaviour {
 
             if (result.Contains("ok"))
             {
-                string[] users = result.Split('◀');
-                int open = int.Parse(users[1]);
-                 float version = float.Parse(users[2]);
-                string openText = users[3];
+                string[] data = result.Split('◀');
+                int open = int.Parse(data[1]);
+                 float version = float.Parse(data[2]);
+                string openText = data[3];
                 if (open == 1)
                 {
                     //점검중
@@ -51,8 +51,8 @@ public class IntroScene : MonoBehaviour {
                 {
                     int ver = 0;
                     AndroidJavaObject pm = GameManager.Instance.curActivity.Call<AndroidJavaObject>("getPackageManager");
-                    AndroidJavaObject obj_PackageManager = pm.Call<AndroidJavaObject>("getPackageInfo", GameManager.Instance.curActivity.Call<string>("getPackageName"), 0);
-                    ver = obj_PackageManager.Get<int>("versionCode");
+                    AndroidJavaObject packageInfo = pm.Call<AndroidJavaObject>("getPackageInfo", GameManager.Instance.curActivity.Call<string>("getPackageName"), 0);
+                    ver = packageInfo.Get<int>("versionCode");
                     if (ver < version)
                     {
                     }
@@ -259,18 +259,18 @@ public class IntroScene : MonoBehaviour {
         string enID = System.Uri.EscapeUriString(GameManager.Instance.UserID);
         string enNICK = System.Uri.EscapeDataString(s_NICK);
 
-        string enPhone = string.Empty;
+        string encAdid = string.Empty;
 
         if (privateKey != null)
         {
-            enPhone = System.Uri.EscapeUriString(privateKey);
+            encAdid = System.Uri.EscapeUriString(privateKey);
         }
         else
         {
-            enPhone = "0";
+            encAdid = "0";
         }
 
-        string urlString = "http://203.0.113.10/Member.php?Type=join&qID=" + enID + "&qPW=0" + "&qNICK=" + enNICK +"&qADID=" + enPhone;
+        string urlString = "http://203.0.113.10/Member.php?Type=join&qID=" + enID + "&qPW=0" + "&qNICK=" + enNICK +"&qADID=" + encAdid;
         GameManager.Instance.WebConnect(urlString, result => {
             if (result == "111")
             {
@@ -351,19 +351,19 @@ public class IntroScene : MonoBehaviour {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             UIPopup[] popup = Camera.main.GetComponentsInChildren<UIPopup>(false);
-            int m = -100, mindex = -1;
+            int max_dep = -100, max_index = -1;
             for (int i = 0; i < popup.Length; i++)
             {
                 int depth = popup[i].GetComponent<UIPanel>().depth;
-                if (depth > m)
+                if (depth > max_dep)
                 {
-                    m = depth;
-                    mindex = i;
+                    max_dep = depth;
+                    max_index = i;
                 }
             }
-            if (mindex >= 0)
+            if (max_index >= 0)
             {
-                popup[mindex].OnFinished();
+                popup[max_index].OnFinished();
                 return;
             }
 
