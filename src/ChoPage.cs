@@ -276,37 +276,37 @@ public class ChoPage : MonoBehaviour {
 				idolObj.transform.parent = idolGridT;
 				idolObj.transform.localScale = Vector3.one;
 				
-				UILabel idolableName = idolObj.transform.Find("name").GetComponent<UILabel>();
-				UILabel idolableTitle = idolObj.transform.Find("title").GetComponent<UILabel>();
+				UILabel nameLabel = idolObj.transform.Find("name").GetComponent<UILabel>();
+				UILabel titleLabel = idolObj.transform.Find("title").GetComponent<UILabel>();
 				
 				switch(info.getRank()) {
 				case 1:	//C
-					idolableName.text = idolableTitle.text = "[9cbf2d]";
+					nameLabel.text = titleLabel.text = "[9cbf2d]";
 					break;
 				case 2:	//B
-					idolableName.text = idolableTitle.text = "[3685fc]";
+					nameLabel.text = titleLabel.text = "[3685fc]";
 					break;
 				case 3:	//A
-					idolableName.text = idolableTitle.text = "[fa8910]";
+					nameLabel.text = titleLabel.text = "[fa8910]";
 					break;
 				case 4:	//S
-					idolableName.text = idolableTitle.text = "[e23132]";
+					nameLabel.text = titleLabel.text = "[e23132]";
 					break;
 				case 5:	//5
-					idolableName.text = idolableTitle.text = "[c649b9]";
+					nameLabel.text = titleLabel.text = "[c649b9]";
 					break;
 				}
 				
 				if(info.getStep() >= 1) {
-					idolableName.text += "+" + info.getStep() + " " + info.getName();
+					nameLabel.text += "+" + info.getStep() + " " + info.getName();
 				} else {
-					idolableName.text += info.getName();
+					nameLabel.text += info.getName();
 				}
 				
 				if(info.getTitle().Equals(string.Empty)) {
-					idolableTitle.text += GameManager.Instance.getString("아이돌");
+					titleLabel.text += GameManager.Instance.getString("아이돌");
 				} else {
-					idolableTitle.text += info.getTitle();
+					titleLabel.text += info.getTitle();
 				}
 				
 				UI2DSprite img_right = idolObj.transform.Find("img_right").GetComponent<UI2DSprite>();

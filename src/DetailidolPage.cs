@@ -447,12 +447,12 @@ public class DetailidolPage : MonoBehaviour {
 		text2s[0].color = SpongeUtils.HexToColor(colorF6);
 		text2s[1].color = SpongeUtils.HexToColor(colorF7);
 		
-		int tirJT = stat1+stat2+stat3+stat4+stat5+stat6+stat7;
-		string colorTIR = tirJT.ToString();
-		if (tirJT > 70 && tirJT < 140){ colorTIR = "dcedc8"; } else if (tirJT >= 140 && tirJT < 220){ colorTIR = "aed581"; } else if (tirJT >= 220 && tirJT < 280){ colorTIR = "ffab00"; } else if (tirJT >= 280 && tirJT < 350){ colorTIR = "d500f9"; } else if (tirJT >= 350 && tirJT < 480){ colorTIR = "e91e63"; } else if (tirJT >= 480){ colorTIR = "ffd740"; }
+		int totalStat = stat1+stat2+stat3+stat4+stat5+stat6+stat7;
+		string colorTotal = totalStat.ToString();
+		if (totalStat > 70 && totalStat < 140){ colorTotal = "dcedc8"; } else if (totalStat >= 140 && totalStat < 220){ colorTotal = "aed581"; } else if (totalStat >= 220 && totalStat < 280){ colorTotal = "ffab00"; } else if (totalStat >= 280 && totalStat < 350){ colorTotal = "d500f9"; } else if (totalStat >= 350 && totalStat < 480){ colorTotal = "e91e63"; } else if (totalStat >= 480){ colorTotal = "ffd740"; }
 		
-		text2s[4].text = tirJT.ToString();
-		text2s[4].color = SpongeUtils.HexToColor(colorTIR);
+		text2s[4].text = totalStat.ToString();
+		text2s[4].color = SpongeUtils.HexToColor(colorTotal);
 		
 		#endregion
 		
@@ -561,27 +561,27 @@ public class DetailidolPage : MonoBehaviour {
 				string qNum = row.getNum().ToString();
 
 				int  stat1 = 0, stat2 = 0, stat3 = 0, stat4 = 0, stat5 = 0, stat6 = 0, stat7 = 0; 
-				int tmpA = 0, tmpB = 0;
+				int minStat = 0, maxStat = 0;
 
 				if (row.getRank()==1) {
-					tmpA = 1; tmpB = 30; 
+					minStat = 1; maxStat = 30; 
 				} else if (row.getRank() == 2) { 
-					tmpA = 1; tmpB = 35; 
+					minStat = 1; maxStat = 35; 
 				} else if (row.getRank() == 3) { 
-					tmpA = 1; tmpB = 40; 
+					minStat = 1; maxStat = 40; 
 				} else if (row.getRank() == 4) { 
-					tmpA = 15; tmpB = 50; 
+					minStat = 15; maxStat = 50; 
 				} else if (row.getRank() == 5) { 
-					tmpA = 40; tmpB = 90; 
+					minStat = 40; maxStat = 90; 
 				}
 
-				stat1 = UnityEngine.Random.Range(tmpA , tmpB+1);
-				stat2 = UnityEngine.Random.Range(tmpA , tmpB+1);
-				stat3 = UnityEngine.Random.Range(tmpA , tmpB+1);
-				stat4 = UnityEngine.Random.Range(tmpA , tmpB+1);
-				stat5 = UnityEngine.Random.Range(tmpA , tmpB+1);
-				stat6 = UnityEngine.Random.Range(tmpA , tmpB+1);
-				stat7 = UnityEngine.Random.Range(tmpA , tmpB+1); 
+				stat1 = UnityEngine.Random.Range(minStat , maxStat+1);
+				stat2 = UnityEngine.Random.Range(minStat , maxStat+1);
+				stat3 = UnityEngine.Random.Range(minStat , maxStat+1);
+				stat4 = UnityEngine.Random.Range(minStat , maxStat+1);
+				stat5 = UnityEngine.Random.Range(minStat , maxStat+1);
+				stat6 = UnityEngine.Random.Range(minStat , maxStat+1);
+				stat7 = UnityEngine.Random.Range(minStat , maxStat+1); 
 
 				int restat1 = stat1 + row.getStep();
 				int restat2 = stat2 + row.getStep();
@@ -859,12 +859,12 @@ public class DetailidolPage : MonoBehaviour {
 				text2s[0].color = SpongeUtils.HexToColor(colorF6);
 				text2s[1].color = SpongeUtils.HexToColor(colorF7);
 				
-				int tirJT = restat1+restat2+restat3+restat4+restat5+restat6+restat7;
-				string colorTIR = tirJT.ToString();
-				if (tirJT > 70 && tirJT < 140){ colorTIR = "dcedc8"; } else if (tirJT >= 140 && tirJT < 220){ colorTIR = "aed581"; } else if (tirJT >= 220 && tirJT < 280){ colorTIR = "ffab00"; } else if (tirJT >= 280 && tirJT < 350){ colorTIR = "d500f9"; } else if (tirJT >= 350 && tirJT < 480){ colorTIR = "e91e63"; } else if (tirJT >= 480){ colorTIR = "ffd740"; }
+				int totalStat = restat1+restat2+restat3+restat4+restat5+restat6+restat7;
+				string colorTotal = totalStat.ToString();
+				if (totalStat > 70 && totalStat < 140){ colorTotal = "dcedc8"; } else if (totalStat >= 140 && totalStat < 220){ colorTotal = "aed581"; } else if (totalStat >= 220 && totalStat < 280){ colorTotal = "ffab00"; } else if (totalStat >= 280 && totalStat < 350){ colorTotal = "d500f9"; } else if (totalStat >= 350 && totalStat < 480){ colorTotal = "e91e63"; } else if (totalStat >= 480){ colorTotal = "ffd740"; }
 				
-				text2s[4].text = tirJT.ToString();
-				text2s[4].color = SpongeUtils.HexToColor(colorTIR);
+				text2s[4].text = totalStat.ToString();
+				text2s[4].color = SpongeUtils.HexToColor(colorTotal);
 				
 				#endregion
 
@@ -951,18 +951,18 @@ public class DetailidolPage : MonoBehaviour {
 					int randomStart1 = 1; int randomEnd1 = 11;
 					skillR = UnityEngine.Random.Range(randomStart1, randomEnd1+1);
 				} else if(row.getRank()>=4){
-					int rank4 = UnityEngine.Random.Range (0, 100);
-					if (rank4 < 80) {
+					int roll = UnityEngine.Random.Range (0, 100);
+					if (roll < 80) {
 
 						int randomStart1 = 1; int randomEnd1 = 16;
 						skillR = UnityEngine.Random.Range(randomStart1, randomEnd1+1);
 
-					} else if (rank4 >= 80 && rank4 < 95) {
+					} else if (roll >= 80 && roll < 95) {
 
 						int randomStart1 = 50; int randomEnd1 = 53;
 						skillR = UnityEngine.Random.Range(randomStart1, randomEnd1+1);
 
-					} else if (rank4 >= 95) {
+					} else if (roll >= 95) {
 
 						int randomStart1 = 17; int randomEnd1 = 21;
 						skillR = UnityEngine.Random.Range(randomStart1, randomEnd1+1);
@@ -1034,10 +1034,10 @@ public class DetailidolPage : MonoBehaviour {
 
 		if (row.getSound() == 1) {
 			GameManager.Instance.Dialog(GameManager.Instance.getString("잠금 해제"), GameManager.Instance.getString("º잠금 상태를 해제 하시겠습니까?\n잠금 상태를 해제하시면 강화 재료, 방출 재료로 쓰실 수 있습니다."), delegate() {
-				string Olt = "http://203.0.113.10/Character.php?Type=update_ch_lock&qID=" + gameScene.qID + "&qSound=0"
+				string unlockUrl = "http://203.0.113.10/Character.php?Type=update_ch_lock&qID=" + gameScene.qID + "&qSound=0"
 					+ "&qNum=" + row.getNum();
 
-				GameManager.Instance.WebConnect(Olt, null, null);
+				GameManager.Instance.WebConnect(unlockUrl, null, null);
 				GameManager.Instance.Toast(GameManager.Instance.getString("잠금을 해제하였습니다."));
 
 				row.setSound(2);
@@ -1045,10 +1045,10 @@ public class DetailidolPage : MonoBehaviour {
 			});
 		} else {
 			GameManager.Instance.Dialog(GameManager.Instance.getString("캐릭터 잠금"), GameManager.Instance.getString("º멤버를 잠그시겠습니까?\n멤버를 잠그면 강화 재료, 방출 재료에서 선택되지 않습니다."), delegate() {
-				string Oll = "http://203.0.113.10/Character.php?Type=update_ch_lock&qID=" + gameScene.qID + "&qSound=1"
+				string lockUrl = "http://203.0.113.10/Character.php?Type=update_ch_lock&qID=" + gameScene.qID + "&qSound=1"
 					+ "&qNum=" + row.getNum();
 				
-				GameManager.Instance.WebConnect(Oll, null, null);
+				GameManager.Instance.WebConnect(lockUrl, null, null);
 				GameManager.Instance.Toast(GameManager.Instance.getString("멤버를 잠갔습니다."));
 				
 				row.setSound(1);
