@@ -116,7 +116,7 @@ public class NewsPage : MonoBehaviour {
 				}
 
 				MoneyNum.text = gameScene.money.numToHan();
-				levelView.text = "Lv. "+gameScene.level+" "+PackagePage.setTeamTitle(gameScene.level);
+				levelView.text = "Lv. "+gameScene.level+" "+PackagePage.getTeamTitle(gameScene.level);
 
 				gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 
@@ -193,17 +193,17 @@ public class NewsPage : MonoBehaviour {
 			GameObject btn1 = child.transform.Find("time/ok").gameObject;
 			GameObject btn2 = child.transform.Find("time/cancel").gameObject;
 
-			string getRank = "B";
+			string rankLetter = "B";
 
 			switch (n.getRank()) {
 			case 2:
-				getRank = "A";
+				rankLetter = "A";
 				break;
 			case 3:
-				getRank = "S";
+				rankLetter = "S";
 				break;
 			case 4:
-				getRank = "SS";
+				rankLetter = "SS";
 				break;
 			}
 
@@ -254,7 +254,7 @@ public class NewsPage : MonoBehaviour {
 				.Replace("tt", "[b]" + GameManager.Instance.getString(tt[random2])+"[/b]")
 				.Replace("ye", "[b]" + GameManager.Instance.getString(ye[random2])+"[/b]")
 				.Replace("lc", "[b]" + GameManager.Instance.getString(lc[random2])+"[/b]")
-				.Replace("rank", "[b]" + getRank+"[/b]")
+				.Replace("rank", "[b]" + rankLetter+"[/b]")
 				.Replace("val", "[b]" + n.getVal()+"[/b]")
 				.Replace("money", "[b]" + (long.Parse(n.getAmount())).numToHan()+"[/b]")
 				.Replace("ruby", "[b]" + long.Parse(n.getAmount()).ToString("#,##0.#####")+"[/b]")
@@ -303,7 +303,7 @@ public class NewsPage : MonoBehaviour {
 				.Replace("tt", "[b]" + GameManager.Instance.getString(tt[random2])+"[/b]")
 				.Replace("ye", "[b]" + GameManager.Instance.getString(ye[random2])+"[/b]")
 				.Replace("lc", "[b]" + GameManager.Instance.getString(lc[random2])+"[/b]")
-				.Replace("rank", "[b]" + getRank+"[/b]")
+				.Replace("rank", "[b]" + rankLetter+"[/b]")
 				.Replace("val", "[b]" + n.getVal()+"[/b]")
 				.Replace("money", "[b]" + (long.Parse(n.getAmount()).numToHan())+"[/b]")
 				.Replace("ruby", "[b]" + long.Parse(n.getAmount()).ToString("#,##0.#####")+"[/b]")
@@ -368,9 +368,9 @@ public class NewsPage : MonoBehaviour {
 			if(image.gameObject.activeInHierarchy){
 				image.MakePixelPerfect();
 
-				float height = (float)image.height / image.width;
+				float heightRatio = (float)image.height / image.width;
 				image.width = 650;
-				image.height = (int)(650 * height);
+				image.height = (int)(650 * heightRatio);
 			}
 
 			if(!n.getBtn().Equals("9")){
@@ -789,7 +789,7 @@ public class NewsPage : MonoBehaviour {
 					if(gameScene.exp >= gameScene.maxExp){
 						gameScene.exp = 0;
 						gameScene.level += 1;
-						levelTitle = PackagePage.setTeamTitle(gameScene.level);
+						levelTitle = PackagePage.getTeamTitle(gameScene.level);
 						levelView.text = "Lv. "+gameScene.level+" "+levelTitle;
 						gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 					}
@@ -818,7 +818,7 @@ public class NewsPage : MonoBehaviour {
 					if(gameScene.exp >= gameScene.maxExp){
 						gameScene.exp = 0;
 						gameScene.level += 1;
-						levelTitle = PackagePage.setTeamTitle(gameScene.level);
+						levelTitle = PackagePage.getTeamTitle(gameScene.level);
 						levelView.text = "Lv. "+gameScene.level+" "+levelTitle;
 						gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 					}
@@ -832,7 +832,7 @@ public class NewsPage : MonoBehaviour {
 					if(gameScene.exp >= (gameScene.maxExp)){
 						gameScene.exp = 0;
 						gameScene.level += 1;
-						levelTitle = PackagePage.setTeamTitle(gameScene.level);
+						levelTitle = PackagePage.getTeamTitle(gameScene.level);
 						levelView.text = "Lv. "+gameScene.level+" "+levelTitle;
 					}
 
@@ -926,13 +926,13 @@ public class NewsPage : MonoBehaviour {
 				} else {
 					string amount = keep["news_amount"];
 
-					string hasCode = IntroScene.Md5Sum(gameScene.qID + amount + "HASH_SALT_PLACEHOLDER");
-					string cplist = "http://203.0.113.10/Member.php?Type=update_money&qID=" + gameScene.qID + "&qMoney=" + amount + "&qType=" + getMoney
-						+ "&qLevel=" + gameScene.level + "&qExp=" + gameScene.exp + "&qMinor=" + minor + "&Key=" + hasCode;
+					string hashCode = IntroScene.Md5Sum(gameScene.qID + amount + "HASH_SALT_PLACEHOLDER");
+					string updateMoneyUrl = "http://203.0.113.10/Member.php?Type=update_money&qID=" + gameScene.qID + "&qMoney=" + amount + "&qType=" + getMoney
+						+ "&qLevel=" + gameScene.level + "&qExp=" + gameScene.exp + "&qMinor=" + minor + "&Key=" + hashCode;
 
 					string strUrl2 = "http://203.0.113.10/News.php?Type=delete_news&qID=" + gameScene.qID + "&qNum=" + keep["news_id"];
 
-					GameManager.Instance.WebConnect(cplist, delegate(string result) {
+					GameManager.Instance.WebConnect(updateMoneyUrl, delegate(string result) {
 						if (result.Contains("ok")) {
 
 							if(int.Parse(keep["news_good"]) == 1){
@@ -961,7 +961,7 @@ public class NewsPage : MonoBehaviour {
 									}
 
 									MoneyNum.text = gameScene.money.numToHan();
-									levelView.text = "Lv. "+gameScene.level+" "+PackagePage.setTeamTitle(gameScene.level);
+									levelView.text = "Lv. "+gameScene.level+" "+PackagePage.getTeamTitle(gameScene.level);
 
 									gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 
@@ -1224,7 +1224,7 @@ public class NewsPage : MonoBehaviour {
 					}
 					
 					MoneyNum.text = gameScene.money.numToHan();
-					levelView.text = "Lv. "+gameScene.level+" "+PackagePage.setTeamTitle(gameScene.level);
+					levelView.text = "Lv. "+gameScene.level+" "+PackagePage.getTeamTitle(gameScene.level);
 					
 					gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 					
@@ -1585,11 +1585,11 @@ public class NewsPage : MonoBehaviour {
 		string Title = System.Uri.EscapeUriString(title);
 		
 		string hashCode = IntroScene.Md5Sum(gameScene.qID+"HASH_SALT_PLACEHOLDER");
-		String quest = "http://203.0.113.10/Character.php?Type=create_ch&qID="+gameScene.qID+"&qName="+Name+"&qRank="+rank+
+		String createChUrl = "http://203.0.113.10/Character.php?Type=create_ch&qID="+gameScene.qID+"&qName="+Name+"&qRank="+rank+
 			"&qStatA="+statA+"&qStatB="+statB+"&qStatC="+statC+"&qStatD="+statD+"&qStatE="+statE+"&qStatF="+statF+"&qStatG="+statG+
 				"&qSkill="+skill+"&qFace="+face+"&qSound="+sound+"&qTitle="+Title + "&Key=" + hashCode;
 		
-		GameManager.Instance.WebConnect(quest, delegate(string result) {
+		GameManager.Instance.WebConnect(createChUrl, delegate(string result) {
 			if (result.Contains("ok")) {
 				d_scout.SetActive(true);
 				
@@ -1617,145 +1617,145 @@ public class NewsPage : MonoBehaviour {
 				text2s[2].text = "0";
 				text2s[3].text = "0";
 				
-				string getA = statA+"";
-				string getB = statB+"";
-				string getC = statC+"";
-				string getD = statD+"";
-				string getE = statE+"";
-				string getF = statF+"";
-				string getG = statG+"";
+				string colorA = statA+"";
+				string colorB = statB+"";
+				string colorC = statC+"";
+				string colorD = statD+"";
+				string colorE = statE+"";
+				string colorF = statF+"";
+				string colorG = statG+"";
 				
 				if(statA > 10 && statA < 20){
-					getA = "dcedc8";
+					colorA = "dcedc8";
 				} else if(statA >= 20 && statA < 30){
-					getA = "aed581";
+					colorA = "aed581";
 				} else if(statA >= 30 && statA < 41){
-					getA = "ffab00";
+					colorA = "ffab00";
 				} else if(statA >= 41 && statA < 50){
-					getA = "d500f9";
+					colorA = "d500f9";
 				} else if(statA >= 50 && statA < 70){
-					getA = "e91e63";
+					colorA = "e91e63";
 				} else if(statA >= 70){
-					getA = "ffd740";
+					colorA = "ffd740";
 				}
 				
-				text1s[0].color = SpongeUtils.HexToColor(getA);
+				text1s[0].color = SpongeUtils.HexToColor(colorA);
 				
 				if(statB > 10 && statB < 20){
-					getB = "dcedc8";
+					colorB = "dcedc8";
 				} else if(statB >= 20 && statB < 30){
-					getB = "aed581";
+					colorB = "aed581";
 				} else if(statB >= 30 && statB < 41){
-					getB = "ffab00";
+					colorB = "ffab00";
 				} else if(statB >= 41 && statB < 50){
-					getB = "d500f9";
+					colorB = "d500f9";
 				} else if(statB >= 50 && statB < 70){
-					getB = "e91e63";
+					colorB = "e91e63";
 				} else if(statB >= 70){
-					getB = "ffd740";
+					colorB = "ffd740";
 				}
 				
-				text1s[1].color = SpongeUtils.HexToColor(getB);
+				text1s[1].color = SpongeUtils.HexToColor(colorB);
 				
 				if(statC > 10 && statC < 20){
-					getC = "dcedc8";
+					colorC = "dcedc8";
 				} else if(statC >= 20 && statC < 30){
-					getC = "aed581";
+					colorC = "aed581";
 				} else if(statC >= 30 && statC < 41){
-					getC = "ffab00";
+					colorC = "ffab00";
 				} else if(statC >= 41 && statC < 50){
-					getC = "d500f9";
+					colorC = "d500f9";
 				} else if(statC >= 50 && statC < 70){
-					getC = "e91e63";
+					colorC = "e91e63";
 				} else if(statC >= 70){
-					getC = "ffd740";
+					colorC = "ffd740";
 				}
 				
-				text1s[2].color = SpongeUtils.HexToColor(getC);
+				text1s[2].color = SpongeUtils.HexToColor(colorC);
 				
 				if(statD > 10 && statD < 20){
-					getD = "dcedc8";
+					colorD = "dcedc8";
 				} else if(statD >= 20 && statD < 30){
-					getD = "aed581";
+					colorD = "aed581";
 				} else if(statD >= 30 && statD < 41){
-					getD = "ffab00";
+					colorD = "ffab00";
 				} else if(statD >= 41 && statD < 50){
-					getD = "d500f9";
+					colorD = "d500f9";
 				} else if(statD >= 50 && statD < 70){
-					getD = "e91e63";
+					colorD = "e91e63";
 				} else if(statD >= 70){
-					getD = "ffd740";
+					colorD = "ffd740";
 				}
 				
-				text1s[3].color = SpongeUtils.HexToColor(getD);
+				text1s[3].color = SpongeUtils.HexToColor(colorD);
 				
 				if(statE > 10 && statE < 20){
-					getE = "dcedc8";
+					colorE = "dcedc8";
 				} else if(statE >= 20 && statE < 30){
-					getE = "aed581";
+					colorE = "aed581";
 				} else if(statE >= 30 && statE < 41){
-					getE = "ffab00";
+					colorE = "ffab00";
 				} else if(statE >= 41 && statE < 50){
-					getE = "d500f9";
+					colorE = "d500f9";
 				} else if(statE >= 50 && statE < 70){
-					getE = "e91e63";
+					colorE = "e91e63";
 				} else if(statE >= 70){
-					getE = "ffd740";
+					colorE = "ffd740";
 				}
 				
-				text1s[4].color = SpongeUtils.HexToColor(getE);
+				text1s[4].color = SpongeUtils.HexToColor(colorE);
 				
 				if(statF > 10 && statF < 20){
-					getF = "dcedc8";
+					colorF = "dcedc8";
 				} else if(statF >= 20 && statF < 30){
-					getF = "aed581";
+					colorF = "aed581";
 				} else if(statF >= 30 && statF < 41){
-					getF = "ffab00";
+					colorF = "ffab00";
 				} else if(statF >= 41 && statF < 50){
-					getF = "d500f9";
+					colorF = "d500f9";
 				} else if(statF >= 50 && statF < 70){
-					getF = "e91e63";
+					colorF = "e91e63";
 				} else if(statF >= 70){
-					getF = "ffd740";
+					colorF = "ffd740";
 				}
 				
-				text2s[0].color = SpongeUtils.HexToColor(getF);
+				text2s[0].color = SpongeUtils.HexToColor(colorF);
 				
 				if(statG > 10 && statG < 20){
-					getG = "dcedc8";
+					colorG = "dcedc8";
 				} else if(statG >= 20 && statG < 30){
-					getG = "aed581";
+					colorG = "aed581";
 				} else if(statG >= 30 && statG < 41){
-					getG = "ffab00";
+					colorG = "ffab00";
 				} else if(statG >= 41 && statG < 50){
-					getG = "d500f9";
+					colorG = "d500f9";
 				} else if(statG >= 50 && statG < 70){
-					getG = "e91e63";
+					colorG = "e91e63";
 				} else if(statG >= 70){
-					getG = "ffd740";
+					colorG = "ffd740";
 				}
 				
-				text2s[1].color = SpongeUtils.HexToColor(getG);
+				text2s[1].color = SpongeUtils.HexToColor(colorG);
 				
 				int total = statA+statB+statC+statD+statE+statF+statG;
-				string getTotal = total+"";
+				string colorTotal = total+"";
 				
 				if(total > 70 && total < 140){
-					getTotal = "dcedc8";
+					colorTotal = "dcedc8";
 				} else if(total >= 140 && total < 220){
-					getTotal = "aed581";
+					colorTotal = "aed581";
 				} else if(total >= 220 && total < 280){
-					getTotal = "ffab00";
+					colorTotal = "ffab00";
 				} else if(total >= 280 && total < 350){
-					getTotal = "d500f9";
+					colorTotal = "d500f9";
 				} else if(total >= 350 && total < 480){
-					getTotal = "e91e63";
+					colorTotal = "e91e63";
 				} else if(total >= 480){
-					getTotal = "ffd740";
+					colorTotal = "ffd740";
 				}
 				
 				text2s[4].text = total+"";
-				text2s[4].color = SpongeUtils.HexToColor(getTotal);
+				text2s[4].color = SpongeUtils.HexToColor(colorTotal);
 				skilltext.text = PackagePage.getSkillText(skill);
 				
 				reload ();
@@ -1827,7 +1827,7 @@ public class NewsPage : MonoBehaviour {
 						}
 
 						MoneyNum.text = gameScene.money.numToHan();
-						levelView.text = "Lv. "+gameScene.level+" "+PackagePage.setTeamTitle(gameScene.level);
+						levelView.text = "Lv. "+gameScene.level+" "+PackagePage.getTeamTitle(gameScene.level);
 						
 						gameScene.maxExp = (gameScene.level*gameScene.level)+gameScene.level;
 						

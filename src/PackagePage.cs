@@ -991,7 +991,7 @@ public class PackagePage : MonoBehaviour {
 		idolname = GameManager.Instance.getString("달래");
 	}
 
-	public static string setTeamTitle(int level) {
+	public static string getTeamTitle(int level) {
 		string name = "듣보잡";
 		if(level >= 5 && level < 7) {
 			name = "아이돌 꿈나무";

@@ -68,18 +68,18 @@ public class ShopPage : MonoBehaviour {
 	void doLoad(string strUrl, string strUrl2)
 	{
 		GameManager.Instance.WebConnect (strUrl2, (result)=>{
-			string[] getData1 = result.Split('◀');
+			string[] rows = result.Split('◀');
 			getList.Clear();
-			for (int i = 0; i < getData1.Length-1; i++) {
-				string[] getData2 = getData1 [i].Split ('▼');
+			for (int i = 0; i < rows.Length-1; i++) {
+				string[] cols = rows [i].Split ('▼');
 				Shop t = new Shop ();
-				t.setNum( int.Parse(getData2[1]));
-				t.setName(getData2[2]);
-				t.setLevel( int.Parse(getData2[3]));			
-				t.setTag(getData2[4]);
-				t.setPrice(getData2[5]);
-				t.setType( int.Parse(getData2[6]));	
-				t.setCategory( int.Parse(getData2[7]));		
+				t.setNum( int.Parse(cols[1]));
+				t.setName(cols[2]);
+				t.setLevel( int.Parse(cols[3]));			
+				t.setTag(cols[4]);
+				t.setPrice(cols[5]);
+				t.setType( int.Parse(cols[6]));	
+				t.setCategory( int.Parse(cols[7]));		
 				this.getList.Add(t);
 			}
 			GameManager.Instance.WebConnect (strUrl, (result1) => {	
@@ -1173,15 +1173,15 @@ public class ShopPage : MonoBehaviour {
 		if (tag.Equals ("wol")) {
 			peopleView.sprite2D = Resources.Load ("Image/npc/npc2", typeof(Sprite)) as Sprite;
 			talkNameView.text = GameManager.Instance.getString ("기획팀");
-			talkView.text = PackagePage.setTeamTitle (playerLevel) + " " + GameManager.Instance.getString ("따위가 저희랑 스폰서 계약을 맺을 순 없습니다. 돌아가세요.");
+			talkView.text = PackagePage.getTeamTitle (playerLevel) + " " + GameManager.Instance.getString ("따위가 저희랑 스폰서 계약을 맺을 순 없습니다. 돌아가세요.");
 		} else if (tag.Equals ("mys")) {
 			peopleView.sprite2D = Resources.Load ("Image/npc/npcm3", typeof(Sprite)) as Sprite;
 			talkNameView.text = GameManager.Instance.getString ("기획팀");
-			talkView.text = PackagePage.setTeamTitle (playerLevel) + SpongeUtils.getEga (PackagePage.setTeamTitle (playerLevel)) + " " + GameManager.Instance.getString ("뭘 믿고 저희랑 계약하러 오신거죠? 나가세요. 당장. ^^");
+			talkView.text = PackagePage.getTeamTitle (playerLevel) + SpongeUtils.getEga (PackagePage.getTeamTitle (playerLevel)) + " " + GameManager.Instance.getString ("뭘 믿고 저희랑 계약하러 오신거죠? 나가세요. 당장. ^^");
 		} else if (tag.Equals ("fan")) {
 			peopleView.sprite2D = Resources.Load ("Image/npc/npc3", typeof(Sprite)) as Sprite;
 			talkNameView.text = GameManager.Instance.getString ("기획팀");
-			talkView.text = PackagePage.setTeamTitle (playerLevel) + SpongeUtils.getEunnn (PackagePage.setTeamTitle (playerLevel)) + " " + GameManager.Instance.getString ("초보자는 저희가 꺼려하는 편이라서요.. 담에 봬요 ^^");
+			talkView.text = PackagePage.getTeamTitle (playerLevel) + SpongeUtils.getEunnn (PackagePage.getTeamTitle (playerLevel)) + " " + GameManager.Instance.getString ("초보자는 저희가 꺼려하는 편이라서요.. 담에 봬요 ^^");
 		} else if (tag.Equals ("jus")) {
 			peopleView.sprite2D = Resources.Load ("Image/npc/sr2", typeof(Sprite)) as Sprite;
 			talkNameView.text = GameManager.Instance.getString ("그냥 뮤직 대표");
