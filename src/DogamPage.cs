@@ -40,8 +40,8 @@ public class DogamPage : MonoBehaviour {
     int[] namesNormalA = new int[12];
     int[] namesNormalS = new int[8];
 
+	List<Idols> lstIdol_Eina_GakSung = new List<Idols>();
 	List<Idols> lstIdol_Eina_Special = new List<Idols>();
-	List<Idols> lstIdol_Eina_Marin = new List<Idols>();
 	List<Idols> lstIdol_Boss = new List<Idols>();
     List<Idols> lstIdol_Eyes = new List<Idols>();
     List<Idols> lstIdol_Group2 = new List<Idols>();
@@ -96,8 +96,8 @@ public class DogamPage : MonoBehaviour {
     //도감관련 정보 파싱하는 부분
     void getDogamInfo()
     {
+		lstIdol_Eina_GakSung.Clear();
 		lstIdol_Eina_Special.Clear();
-		lstIdol_Eina_Marin.Clear();
         lstIdol_Boss.Clear();
         lstIdol_Eyes.Clear();
         lstIdol_Group2.Clear();
@@ -155,7 +155,7 @@ public class DogamPage : MonoBehaviour {
                 }
 
 
-                lstIdol_Eina_Special.Add(idols);
+                lstIdol_Eina_GakSung.Add(idols);
             }
 
             for (int i = 0; i < namesSpecialEina.Length; i++)
@@ -180,7 +180,7 @@ public class DogamPage : MonoBehaviour {
                 }
 
                 idols.setFace(namesSpecialEina[i]);
-                lstIdol_Eina_Marin.Add(idols);
+                lstIdol_Eina_Special.Add(idols);
             }
 
             for (int i = 0; i < namesBoss.Length; i++)
@@ -349,8 +349,8 @@ public class DogamPage : MonoBehaviour {
             }
 
 
-            loadData(lstIdol_Eina_Special, gridT1[0]);
-            loadData(lstIdol_Eina_Marin, gridT1[1]);
+            loadData(lstIdol_Eina_GakSung, gridT1[0]);
+            loadData(lstIdol_Eina_Special, gridT1[1]);
             loadData(lstIdol_Boss, gridT1[2]);
             loadData(lstIdol_Aloha, gridT1[3]);
             loadData(lstIdol_Eyes, gridT1[4]);

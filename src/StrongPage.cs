@@ -923,15 +923,15 @@ public class StrongPage : MonoBehaviour
 		for (int i = 0; i < lstIdol.Count; i++) {
 			Idols mIdol = lstIdol [i];
 
-			GameObject dictIdol = Instantiate (idol);
-			dictIdol.SetActive (true);
+			GameObject idolObj = Instantiate (idol);
+			idolObj.SetActive (true);
 
-			dictIdol.name = "idol" + i;
-			dictIdol.transform.parent = idolGridT;
-			dictIdol.transform.localScale = Vector3.one;
+			idolObj.name = "idol" + i;
+			idolObj.transform.parent = idolGridT;
+			idolObj.transform.localScale = Vector3.one;
 
-			UILabel name = dictIdol.transform.Find ("name").GetComponent<UILabel> ();
-			UILabel title = dictIdol.transform.Find ("title").GetComponent<UILabel> ();
+			UILabel name = idolObj.transform.Find ("name").GetComponent<UILabel> ();
+			UILabel title = idolObj.transform.Find ("title").GetComponent<UILabel> ();
 
 			switch (mIdol.getRank ()) {
 			case 1:
@@ -994,14 +994,14 @@ public class StrongPage : MonoBehaviour
 			else
 				title.text += mIdol.getTitle ();
 
-	        UI2DSprite medal = dictIdol.transform.Find("img_right").GetComponent<UI2DSprite>();
-	        UI2DSprite bg = dictIdol.transform.Find("bg").GetComponent<UI2DSprite>();
+	        UI2DSprite medal = idolObj.transform.Find("img_right").GetComponent<UI2DSprite>();
+	        UI2DSprite bg = idolObj.transform.Find("bg").GetComponent<UI2DSprite>();
 
 	        medal.sprite2D = medals[mIdol.getRank() - 1];
 	        bg.sprite2D = cardbgs[mIdol.getRank() - 1];
 
-			GameObject check = dictIdol.transform.Find ("check").gameObject;
-			UI2DSprite image = dictIdol.transform.Find ("image").GetComponent<UI2DSprite> ();
+			GameObject check = idolObj.transform.Find ("check").gameObject;
+			UI2DSprite image = idolObj.transform.Find ("image").GetComponent<UI2DSprite> ();
 
 			if (mIdol.getSound() == 1) {
 				check.SetActive (false);
