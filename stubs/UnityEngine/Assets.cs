@@ -111,18 +111,20 @@ namespace UnityEngine
 			}
 		}
 
+		// Where the camera's position lies on the screen, and the pixels a world unit spans: the two
+		// mappings below use these alike, so each is the other's inverse.
+		Vector3 ScreenCenter { get { return new Vector3(Screen.width * (rect.x + rect.width / 2), Screen.height * (rect.y + rect.height / 2), 0); } }
+		float PixelsPerUnit { get { return Screen.height * rect.height / (2 * orthographicSize); } }
+
 		public Vector3 WorldToScreenPoint(Vector3 p)
 		{
-			float pixelsPerUnit = Screen.height * rect.height / (2 * orthographicSize);
 			Vector3 d = p - transform.position;
-			return new Vector3(Screen.width * (rect.x + rect.width / 2) + d.x * pixelsPerUnit, Screen.height * (rect.y + rect.height / 2) + d.y * pixelsPerUnit, d.z);
+			return new Vector3(ScreenCenter.x + d.x * PixelsPerUnit, ScreenCenter.y + d.y * PixelsPerUnit, d.z);
 		}
 
 		public Ray ScreenPointToRay(Vector3 p)
 		{
-			float pixelsPerUnit = Screen.height * rect.height / (2 * orthographicSize);
-			Vector3 d = new Vector3(p.x - Screen.width * (rect.x + rect.width / 2), p.y - Screen.height * (rect.y + rect.height / 2), 0) / pixelsPerUnit;
-			return new Ray(transform.position + d, Vector3.forward);
+			return new Ray(transform.position + (new Vector3(p.x, p.y, 0) - ScreenCenter) / PixelsPerUnit, Vector3.forward);
 		}
 	}
 
